@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IAccion {
+    int id { get; set; }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IActivable {
+    bool enableScript { get; set; }
+}

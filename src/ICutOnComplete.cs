@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ICutOnComplete
+{
+    void OnCompleteCutScene(CutScenePlaying csp);
+}

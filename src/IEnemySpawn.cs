@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IEnemySpawn {
+    void Kill(EnemyController enemyController);
+    void Reset();
+}

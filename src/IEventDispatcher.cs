@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public delegate void ProcessHandler(Event e);
+internal interface IEventDispatcher
+{
+    void AddEventListener(string eventType, ProcessHandler processHandler);
+    void RemoveEventListener(string eventType, ProcessHandler processHandler);
+    void dispatchEvent(string eventType);
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ObjectBroken : MonoBehaviour {
+	
+	// Use this for initialization
+    private void Start () 
+	{
+		animation.Play();
+	}
+}

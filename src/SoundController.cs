@@ -1,0 +1,103 @@
+using UnityEngine;
+
+public class SoundController : MonoBehaviour
+{
+	public Transform soundEmitterPrefab;
+	public AudioFile[] audios;
+
+	private int _indexPlaying;
+	public float soundVolumen =1.0f;
+
+	protected void Awake() {
+		
+		_indexPlaying = -1;
+		for (int i=0; i<audios.Length; ++i) {
+			if (audios[i].name == "")
+			{
+				audios[i].name = audios[i].file.name;
+			}
+		}
+	}
+
+	public bool Play(string audio_name) {
+		bool returns = false;
+		
+		int[] indexs = new int[0];
+		for (int i=0; i<audios.Length; ++i) {
+			if (audios[i].name == audio_name) {
+				int size = indexs.Length;
+				int[] tmp = new int[size+1];
+				indexs.CopyTo(tmp, 0);
+				tmp[size] = i;
+				indexs = tmp;
+				returns = true;
+			}
+		}
+		
+		if (returns) {
+			int size = indexs.Length;
+			
+			float rnd = Random.value;
+			int index = Mathf.RoundToInt(rnd*(size-1));
+			
+			indexPlaying = indexs[index];
+		} else {
+			Debug.LogError("((.))"+this.gameObject.name+"SoundController:No audio %"+audio_name+"%" );
+		}
+		
+		return returns;
+	}
+
+	public bool PlayAt(string audio_name, Vector3 position, Quaternion rotation) {
+		
+		int i = 0;
+		bool find = false;
+		while (!find && i<audios.Length) {
+			if (audios[i].name == audio_name) {
+				find = true;
+			} else {
+				++i;
+			}
+		}
+
+		if (find) {
+			Transform soundEmitter = Instantiate(soundEmitterPrefab, position, rotation) as Transform; 
+			SoundEmitter soundEmitter_script = soundEmitter.GetComponent(typeof(SoundEmitter)) as SoundEmitter;
+			soundEmitter_script.Play(audios[i].file);
+		}
+		
+		return find;
+	}
+
+	public bool Play(int index) {
+		if (index < audios.Length && index>=0) {
+			indexPlaying = index;
+			return true;
+		}
+		return false;
+	}
+
+	public int indexPlaying
+	{
+		get { return _indexPlaying; }
+		set { 
+			_indexPlaying = value;
+			Invoke("PlayAudio", audios[_indexPlaying].delay);
+
+		}
+	}
+
+	public void PlayAudio(){
+		Transform soundEmitter = Instantiate(soundEmitterPrefab, transform.position, Quaternion.identity) as Transform; 
+		SoundEmitter soundEmitter_script = soundEmitter.GetComponent(typeof(SoundEmitter)) as SoundEmitter;
+		soundEmitter_script.Play(audios[_indexPlaying].file, soundVolumen);
+	}
+
+	public int Length {
+	    get { return audios.Length; }
+	}
+	public void SetVol(int vol){
+		this.soundVolumen = vol;
+
+	}
+}
