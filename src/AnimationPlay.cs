@@ -16,7 +16,8 @@ public class AnimationPlay
 		CENTER,
 		LEFT,
 		RIGHT,
-		BACK
+		BACK,
+		NONE
 	}
 
 	public enum SwordHand

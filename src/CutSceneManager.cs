@@ -191,7 +191,7 @@ public class CutSceneManager : MonoBehaviour
 				Debug.LogError("!!! CutSceneManager::"+cutSceneName+" no tiene estado "+_csp[redim].cutSceneId);
 				return false;
 			}
-			if(_csp[redim].cutState.type==CutState.CutStateType.STATIC)
+			if(_csp[redim].cutState.type==CutState.Type.STATIC)
 			{
 				_playinStatic=true;
 				
@@ -245,7 +245,7 @@ public class CutSceneManager : MonoBehaviour
 	{
 		for(int i=0;i<_csp.Length;i++)
 		{
-			if(_csp[i].cutState.type==CutState.CutStateType.STATIC)
+			if(_csp[i].cutState.type==CutState.Type.STATIC)
 			{
 				return true;
 			}
@@ -280,7 +280,7 @@ public class CutSceneManager : MonoBehaviour
 		
 
 		//_endStatic es true no si acaba la cut sino si quiere acabar y se le ha dado a cancelar
-		if(_endStatic == true && cp.cutState.type==CutState.CutStateType.STATIC)
+		if(_endStatic == true && cp.cutState.type==CutState.Type.STATIC)
 		{
 			if(cp.cancelable == true)
 			{
@@ -361,7 +361,7 @@ public class CutSceneManager : MonoBehaviour
 				checkPointManager.GetCheckPoint(idCheckPoint).visible=papi;
 			}break;
 		case "Accion_CANCELABLE":{
-				if(cp.cutState.type!=CutState.CutStateType.STATIC)
+				if(cp.cutState.type!=CutState.Type.STATIC)
 				{
 					Debug.LogError("CutSceneManager::si no es static no es cancelable "+cp.cutSceneName);
 				}
@@ -374,7 +374,7 @@ public class CutSceneManager : MonoBehaviour
 				string msg =  (accion as Accion_ALERT).msg;
 				int points =  (accion as Accion_ALERT).points;
 				
-				if(cutAlert == Cut.CUTALERT.LUCHA_BIEN)
+				if(cutAlert == Cut.CUTALERT.WINDOW)
 				{
 					gameManager.Alert(title,msg);
 				}
@@ -729,7 +729,7 @@ public class CutSceneManager : MonoBehaviour
 		//mira si hay alguna estatica reproduciendo y marca _endStatic como true
 		for(int i=0;i<_csp.Length;i++)
 		{
-			if(_csp[i].cutState.type==CutState.CutStateType.STATIC)
+			if(_csp[i].cutState.type==CutState.Type.STATIC)
 			{
 				if(_csp[i].cutStateId != _csp[i].cancelable_state)
 
@@ -771,7 +771,7 @@ public class CutSceneManager : MonoBehaviour
 			}
 			
 			//si es estatica recupero el estado
-			if(cp.cutState.type==CutState.CutStateType.STATIC)
+			if(cp.cutState.type==CutState.Type.STATIC)
 			{
 				
 				//---------
@@ -836,7 +836,7 @@ public class CutSceneManager : MonoBehaviour
 		}
 		
 		//si es estatica recupero el estado
-		if(cp.cutState.type==CutState.CutStateType.STATIC)
+		if(cp.cutState.type==CutState.Type.STATIC)
 		{
 
 			//---------
@@ -895,7 +895,7 @@ public class CutSceneManager : MonoBehaviour
 		int i=0;
 		while(staticPlay==false && i<cutScenePlayingLength)
 		{
-			if(_csp[i].cutState.type==CutState.CutStateType.STATIC)
+			if(_csp[i].cutState.type==CutState.Type.STATIC)
 			{
 				staticPlay=true;
 			}else
@@ -962,7 +962,7 @@ public class CutSceneManager : MonoBehaviour
 		int i=0;
 		while(staticPlay==false && i<cutScenePlayingLength)
 		{
-			if(_csp[i].cutState.type==CutState.CutStateType.STATIC)
+			if(_csp[i].cutState.type==CutState.Type.STATIC)
 			{
 				staticPlay=true;
 			}else
@@ -1208,7 +1208,11 @@ public class CutSceneManager : MonoBehaviour
 		GameObject go =GetGamePlayObject(gamePlayObject_name);
 		if(go != null)
 		{
-			if(animationName == null)
+			IGamePlayObjectController controller = go.GetComponent(typeof(IGamePlayObjectController)) as IGamePlayObjectController;
+			if(animationName == null && controller != null)
+			{
+				controller.PlayGO();
+			}else if(animationName == null)
 			{
 				go.animation.Play();
 			}else

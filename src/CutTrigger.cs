@@ -277,6 +277,8 @@ public class CutState
 	[XmlArrayItem(Type = typeof(Accion_CHECKPOINT))]
 	[XmlArrayItem(Type = typeof(Accion_NPCANIMSAMPLE))]
 	[XmlArrayItem(Type = typeof(Accion_CANCELABLE))]
+	public object[] accionXml { get { return accion; } set { accion = System.Array.ConvertAll(value, a => (IAccion)a); } }
+	[XmlIgnore]
 	
 	public IAccion[] accion;
 }

@@ -258,9 +258,9 @@ public class EnemyManager : MonoBehaviour {
 		AttackPosition leftAttackPosition = GetNextAttackPosition(attackPositionId);
 		AttackPosition rightAttackPosition = GetPrevAttackPosition(attackPositionId);
 		
-		if (leftAttackPosition.state == AttackPosition.State.AVAILABLE) {
+		if (leftAttackPosition.state == AttackPosition.State.ON) {
 			return leftAttackPosition;
-		} else if (rightAttackPosition.state == AttackPosition.State.AVAILABLE) {
+		} else if (rightAttackPosition.state == AttackPosition.State.ON) {
 			return rightAttackPosition;
 		}
 		return null;
@@ -271,7 +271,7 @@ public class EnemyManager : MonoBehaviour {
 		get {
 			AttackPosition[] list = new AttackPosition[0];
 			for (int i=0;i<_attackPosition.Length;i++) {
-				if (_attackPosition[i].state == AttackPosition.State.AVAILABLE) {
+				if (_attackPosition[i].state == AttackPosition.State.ON) {
 					int currentLenght = list.Length;
 					AttackPosition[] listAux = new AttackPosition[currentLenght+1];
 					list.CopyTo(listAux,0);

@@ -18,6 +18,16 @@ public class EventDispatcher : IEventDispatcher
 		_processHandlers.Add(processHandler);
 	}
 	
+	public void RemoveEventListener(string eventType, ProcessHandler processHandler) {
+		for (int i = 0; i < _registerEvents.Count; i++) {
+			if (_registerEvents[i].ToString() == eventType && _processHandlers[i].Equals(processHandler)) {
+				_registerEvents.RemoveAt(i);
+				_processHandlers.RemoveAt(i);
+				return;
+			}
+		}
+	}
+	
 	public void dispatchEvent(string eventType) {
 		Event eventObject = new Event(_go, eventType);
         for (int i = 0; i < _registerEvents.Count; i++)

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class GameManager : MonoBehaviour, IEventDispatcher
 {
 	public enum Idioma { SP, EN }
-	public enum State { DISABLED, MOVE, COMBAT, CUTSCENE, DEAD, SPECIAL_FX }
+	public enum State { DISABLED, MOVE, COMBAT, CUTSCENE, DEAD, SPECIAL_FX, MAP }
 	public string version = "1.25";
 	
 	public GUITexture guiNegro;
@@ -252,6 +252,7 @@ public class GameManager : MonoBehaviour, IEventDispatcher
 		_sangreManager = SangreManager.GetInstance();
 		_habilityManager = HabilityManager.GetInstance ();
 		_npcManager = NpcManager.GetInstance();
+		_practicaManager = PracticaManager.GetInstance();
 		_checkPointManager = CheckPointManager.GetInstance();
 		
 		for (int i=0; i<activeSripts.Length; i++) {
@@ -862,7 +863,7 @@ protected virtual IEnumerator StartGame() {
 			
 			// Actualizar el estado de las habilidades en el hud
 			// Skip si no está equipado
-			if (_habilityManager.habDefragacion.state != Hability.State.NONE) {
+			if (_habilityManager.habDefragacion.state != Hability.State.OFF) {
 				if (_habilityManager.habDefragacion.ira < _ira) {
 					if (_habilityManager.habDefragacion.state == Hability.State.NEEDPOWER) {
 						_habilityManager.habDefragacion.state = Hability.State.READY;
@@ -881,7 +882,7 @@ protected virtual IEnumerator StartGame() {
 				}
 			}
 			
-			if (_habilityManager.habFrenesy.state != Hability.State.NONE) {
+			if (_habilityManager.habFrenesy.state != Hability.State.OFF) {
 				if (_habilityManager.habFrenesy.ira < _ira) {
 					if (_habilityManager.habFrenesy.state == Hability.State.NEEDPOWER) {
 						_habilityManager.habFrenesy.state = Hability.State.READY;

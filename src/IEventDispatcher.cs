@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void ProcessHandler(Event e);
 internal interface IEventDispatcher
 {
     void AddEventListener(string eventType, ProcessHandler processHandler);

@@ -109,6 +109,7 @@ public class NpcLipsync : MonoBehaviour
         }
 		
 		_controller = GetComponent(typeof(CharacterController)) as CharacterController;
+		_headLookController = GetComponent(typeof(HeadLookController)) as HeadLookController;
 		
         ParseXML();
 		
