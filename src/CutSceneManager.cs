@@ -101,7 +101,7 @@ public class CutSceneManager : MonoBehaviour
 	IEnumerator DeserializeCourrutine()
 	{
 		yield return new WaitForEndOfFrame();
-		while(_deserializeid<_cutScene.Length)
+		while(_deserializeid<XMLCutScene.Length)
 		{
 			_cutScene[_deserializeid]=XMLOADER.DeserializeObject(XMLCutScene[_deserializeid].text,typeof(CutScene)) as CutScene;
 			_deserializeid++;

@@ -213,6 +213,9 @@ public class PlayerController : MonoBehaviour, IActivable {
 			if (_target != null) {
 				_target.Impact();
 			}
+			if (_attack == null) {
+				return;	// el impacto ha lanzado una cut-scene que cancela el ataque
+			}
 		}
 		if (_attack.swordSwap.enabled && t >= _attack.swordSwap.time) {
 			SwordSwap(_attack.swordSwap.swordPosition);

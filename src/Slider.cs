@@ -47,6 +47,7 @@ public class Slider : MonoBehaviour {
 	}
 	
 	protected void Start(){
+		_value = initial_volumen;
 		volumen = initial_volumen;
 	}
 	

@@ -1,4 +1,5 @@
 // Stand-in for Unity 3's WWW: a real HTTP GET started at construction; coroutines yielding it resume when it is done.
+// Frames run faster than real time, so isDone waits for the reply (or the failure): the coroutine resumes on its next frame.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -15,7 +16,7 @@ namespace UnityEngine
 			this.url = url;
 			task = Task.Run(() => http.GetStringAsync(url));
 		}
-		public bool isDone { get { return task.IsCompleted; } }
+		public bool isDone { get { try { task.Wait(); } catch (AggregateException) { } return true; } }
 		public string data { get { return task.Status == TaskStatus.RanToCompletion ? task.Result : ""; } }
 		public string text { get { return data; } }
 		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
