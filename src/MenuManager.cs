@@ -83,7 +83,7 @@ public class MenuManager : MonoBehaviour
 		guiVersion.text = "version "+version+" (getting version from dalnedex.com)";
 		WWW www = new WWW(lipDat.text+"?ve="+version+"&cl="+5550+"&pt="+Application.platform+"&ve="+version);
 		yield return www;
-		;
+		guiVersion.text = www.data;
 	}
 	
 	private void playListener(Event e)
