@@ -109,7 +109,7 @@ public static partial class Scenes
 		GameObject go = GuiTex(name, parent).gameObject;
 		Sonidos(go, "over");
 		Button b = go.AddComponent<Button>();
-		b.textureOff = b.textureOut = b.textureOver = b.texturePress = Blank();
+		b.textureOff = Blank(); b.textureOut = Blank(); b.textureOver = Blank(); b.texturePress = Blank();
 		return b;
 	}
 
