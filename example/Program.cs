@@ -52,7 +52,7 @@ public static class Host
 			case "press": Engine.Press(rest); Engine.Step(); break;
 			case "hold": Engine.Hold(rest); break;
 			case "release": Engine.Release(rest); break;
-			case "axis": Engine.SetAxis(a[0], F(a[1])); break;
+			case "axis": int k = rest.LastIndexOf(' '); Engine.SetAxis(rest.Substring(0, k), F(rest.Substring(k + 1))); break;
 			case "mouse": Engine.mousePosition = new Vector3(F(a[0]), F(a[1]), 0); break;
 			case "type": Engine.typedText = rest; Engine.Step(); break;
 			case "click":

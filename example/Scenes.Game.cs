@@ -41,6 +41,7 @@ public static partial class Scenes
 		mm.MUSICAL_EVENT = Fuente("MUSICAL_EVENT", mm.transform, false);
 		mm.musical_event = Enumerable.Range(0, 18).Select(i => Clip("evento" + i, 3f)).Concat(new[] { Clip("CheckPoint", 2f) }).ToArray();
 
+		CameraSwap swap = Add<CameraSwap>("CameraSwap");	// Start before GameManager's, which calls CamGame
 		GameManager gm = survival ? Add<GameManagerSurvival>("GameManager") : Add<GameManager>("GameManager");
 		gm.pruebas = false;
 		gm.pruebas_showText = false;
@@ -120,7 +121,7 @@ public static partial class Scenes
 		Anim(over, "gameOver:5").playAutomatically = false;
 		gm.cameraGUI = Camara("cameraGUI").GetComponent<Camera>();
 		gm.cameraGUI.depth = -1;
-		CameraSwap swap = gm.cameraSwap = Add<CameraSwap>("CameraSwap");
+		gm.cameraSwap = swap;
 		swap.cameraInGame = gm.cameraInGame = cam.GetComponent<Camera>();
 		swap.cameraGameOver = gm.cameraGameOver = over.GetComponent<Camera>();
 		swap.cameraGameOver.enabled = false;

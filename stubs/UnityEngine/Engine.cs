@@ -38,6 +38,7 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1;
 			log.Clear(); quit = false; pendingLevel = clickPending = clickActive = typedText = loadedLevel = null;
 			mousePosition = Vector3.zero;
+			Random.rng = new System.Random(0);
 		}
 
 		public static List<GameObject> Objects() { return objects.Where(o => !o.destroyed).ToList(); }
