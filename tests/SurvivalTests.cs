@@ -8,12 +8,12 @@ using Xunit;
 // 10 s in (intro cut-scene), each wave shows its "Round N" banner for 1 + 5 s before spawning.
 public class SurvivalTests
 {
-	// Survival started with these inspector settings (`set`), run to the first wave's start.
+	// Survival started with these inspector settings (`set`), run to the first wave's start (1.5 s in with pruebas).
 	static SurvivalSpawn Survival(params string[] sets)
 	{
 		Host.Start("Survival");
 		Play.Do(sets);
-		Play.Do("wait 10");
+		Play.Do(sets.Contains("set GameManager pruebas true") ? "wait 1.5" : "wait 10");
 		return Play.Get<SurvivalSpawn>();
 	}
 
@@ -82,7 +82,7 @@ public class SurvivalTests
 	[InlineData(16, 38f, "EEEEEEEE", true)]    // Round6: 5 + 5 shields, uncapped; only 3 slots left for the second five
 	public void Rounds_KindsCountsCapsAndTornado(int round, float seconds, string kinds, bool tornado)
 	{
-		SurvivalSpawn ss = Survival("set SurvivalSpawn round " + round, "set Player damageEnemy 0");
+		SurvivalSpawn ss = Survival("set GameManager pruebas true", "set SurvivalSpawn round " + round, "set Player damageEnemy 0");
 		ParticleEmitter[] emitters = Play.Obj("tornado").GetComponentsInChildren<ParticleEmitter>();
 		Hability frenesy = HabilityManager.GetInstance().habFrenesy;
 		Play.Do("wait 5.9");
