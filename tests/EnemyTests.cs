@@ -11,18 +11,6 @@ using T = IA_Transition.Type;
 // spawners; hidden shield skeleton at (0,0,132) and mage at (0,0,220). Trigger bands across the path at z 5-7, 11-13, ...
 public class EnemyTests
 {
-	// Story start: Space, escape skips the movie; the intro cut-scene is ended as its own track ends it.
-	static GameManager Jugar(params string[] sets)
-	{
-		Host.Start("Level1");
-		Play.Do(sets);
-		Play.Do("press Space", "wait 1.1", "press escape", "wait 0.04");
-		CutSceneManager.GetInstance().End("intro");
-		Play.Obj("NPC_enano").animation.Stop();
-		Play.Do("wait 0.04");
-		return GameManager.GetInstance();
-	}
-
 	static CheckPoint CP(int id) { return CheckPointManager.GetInstance().GetCheckPoint(id); }
 	static Vector3 Pos { set { GameManager.GetInstance().playerTransform.position = value; } }
 	static bool Ask(EnemyController e, T t, float d) { return new IA_Transition { transition = t, distance = d }.Ask(e); }
@@ -46,7 +34,7 @@ public class EnemyTests
 	[Fact]
 	public void J22_EnemySeesPlayer_AlertChaseCombat()
 	{
-		GameManager gm = Jugar();
+		GameManager gm = Play.Story();
 		EnemyController e = CP(0).enemies[0];
 		Assert.DoesNotContain("audio COMBAT", Play.Do("screen"));
 		Pos = new Vector3(3, 0, 20);
@@ -62,7 +50,7 @@ public class EnemyTests
 	[Fact]
 	public void J23_SlotsRingPlayer_OneAttackerPerCombatTime()
 	{
-		GameManager gm = Jugar("set CheckPoint0 combat_time_min 0.5", "set CheckPoint0 combat_time_max 0.8", "set Player damageEnemy 0");
+		GameManager gm = Play.Story("set CheckPoint0 combat_time_min 0.5", "set CheckPoint0 combat_time_max 0.8", "set Player damageEnemy 0");
 		AttackPosition[] slots = Play.Obj("AttackPositions").GetComponentsInChildren<AttackPosition>();
 		Pos = new Vector3(0, 0, 40);
 		Play.Do("wait 0.04");
@@ -103,7 +91,7 @@ public class EnemyTests
 	[Fact]
 	public void J24_HitsWoundThenKill()
 	{
-		GameManager gm = Jugar("set Player damage 2");
+		GameManager gm = Play.Story("set Player damage 2");
 		EnemyController e = CP(0).enemies[0];
 		Pos = new Vector3(3, 0, 32);
 		Play.Do("press Fire1", "wait 0.5");
@@ -124,7 +112,7 @@ public class EnemyTests
 	[Fact]
 	public void J25_SummonerCastsOnFreeSpawners()
 	{
-		Jugar("set Player damageEnemy 0");
+		Play.Story("set Player damageEnemy 0");
 		CheckPoint cp = CP(1);
 		SkeletonController sk = cp.enemies.OfType<SkeletonController>().Single();
 		Pos = new Vector3(0, 0, 70);
@@ -144,7 +132,7 @@ public class EnemyTests
 	[Fact]
 	public void J26_ShieldBlocksUntilDisarmed()
 	{
-		Jugar("set Player damageEnemy 0");
+		Play.Story("set Player damageEnemy 0");
 		CP(2).visible = true;
 		SkeletonShieldController sk = CP(2).enemies.OfType<SkeletonShieldController>().Single();
 		Pos = new Vector3(0, 0, 129);
@@ -166,7 +154,7 @@ public class EnemyTests
 	[Fact]
 	public void J27_MageFireballTeleportNewBall()
 	{
-		GameManager gm = Jugar();
+		GameManager gm = Play.Story();
 		CP(3).visible = true;
 		MageController m = CP(3).enemies.OfType<MageController>().Single();
 		Pos = new Vector3(0, 0, 212);
@@ -191,7 +179,7 @@ public class EnemyTests
 	[Fact]
 	public void J28_SpawnedEnemiesJoinAndLeaveCheckPoint()
 	{
-		Jugar("set Player damage 3");
+		Play.Story("set Player damage 3");
 		CheckPoint cp = CP(0);
 		EnemyController propio = cp.enemies[0];
 		Pos = new Vector3(0, 0, 12);
@@ -219,7 +207,7 @@ public class EnemyTests
 	[Fact]
 	public void IA_Transition_Conditions()
 	{
-		Jugar();
+		Play.Story();
 		EnemyController e = CP(0).enemies[0];
 		Pos = new Vector3(3, 0, 24);
 		Assert.True(Ask(e, T.PLAYER_VISIBLE, 15));
@@ -245,7 +233,7 @@ public class EnemyTests
 	[Fact]
 	public void EnemyManager_SlotChoice()
 	{
-		Jugar("set Player damageEnemy 0");
+		Play.Story("set Player damageEnemy 0");
 		Pos = new Vector3(0, 0, 40);
 		Play.Do("wait 0.04");
 		Pos = new Vector3(0, 0, 35.5f);
@@ -264,7 +252,7 @@ public class EnemyTests
 	[Fact]
 	public void EnemyManager_AutoAimEnemiesBeforeBreakables()
 	{
-		Jugar("set Player damageEnemy 0");
+		Play.Story("set Player damageEnemy 0");
 		EnemyController e = CP(0).enemies[0];
 		ObjectController barril = Play.Obj("barril1").GetComponent<ObjectController>();
 		Pos = new Vector3(-1, 0, 21);

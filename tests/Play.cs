@@ -14,6 +14,19 @@ public static class Play
 		return output.ToString();
 	}
 
+	// Level1 in play: the story starts (Space, escape skips the movie) and the intro cut-scene is ended as its own
+	// track ends it; `sets` are typed before the first frame, as the inspector would.
+	public static GameManager Story(params string[] sets)
+	{
+		Host.Start("Level1");
+		Do(sets);
+		Do("press Space", "wait 1.1", "press escape", "wait 0.04");
+		CutSceneManager.GetInstance().End("intro");
+		Obj("NPC_enano").animation.Stop();
+		Do("wait 0.04");
+		return GameManager.GetInstance();
+	}
+
 	public static GameObject Obj(string name)
 	{
 		return Engine.Objects().FirstOrDefault(o => o.name == name);

@@ -11,12 +11,7 @@ public class PlayerTests
 
 	static void Jugar()
 	{
-		Host.Start("Level1");
-		Play.Do("press Space", "wait 1.1", "press escape", "wait 0.04");
-		CutSceneManager.GetInstance().End("intro");
-		Play.Obj("NPC_enano").animation.Stop();
-		Play.Do("wait 0.04");
-		gm = GameManager.GetInstance();
+		gm = Play.Story();
 		pc = gm.playerController;
 		Assert.Equal(GameManager.State.MOVE, gm.state);
 	}
