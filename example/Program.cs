@@ -95,7 +95,8 @@ public static class Host
 		Out.WriteLine("set: no field " + field + " on " + obj);
 	}
 
-	// What the screen shows: the scene, enabled GUITexts and GUITextures of active objects, playing audio and movies, the camera.
+	// What the screen shows: the scene, enabled GUITexts and GUITextures of active objects, playing audio and movies,
+	// the buttons and labels of the last OnGUI pass, the camera.
 	public static string ScreenText()
 	{
 		StringWriter s = new StringWriter();
@@ -116,6 +117,7 @@ public static class Host
 						if (m != null && m.isPlaying && movies.Add(m)) s.WriteLine("movie " + m.name);
 				}
 			}
+		foreach (string d in Engine.drawn) s.WriteLine("gui " + d.TrimEnd('\n').Replace("\n", "\n  "));
 		s.WriteLine("camera " + (cam == null ? "none" : cam.name));
 		return s.ToString();
 	}

@@ -57,10 +57,10 @@ public static partial class Scenes
 
 		rigCheckPoints = Add<CheckPointManager>("CheckPointManager").transform;
 		Add<NpcManager>("NpcManager");
-		Scroll scroll = Add<Scroll>("scroll");
-		scroll.skin = new GUISkin();
-		scroll.layoutSize = new Vector2(400, 200);
-		Add<PracticaManager>("PracticaManager").scroll = scroll;
+		PracticaManager pm = Add<PracticaManager>("PracticaManager");	// before its Scroll: a choice is drawn in the same OnGUI pass
+		pm.scroll = Add<Scroll>("scroll");
+		pm.scroll.skin = new GUISkin();
+		pm.scroll.layoutSize = new Vector2(400, 200);
 
 		HabilityManager hm = Add<HabilityManager>("HabilityManager");
 		hm.habPotion = Habilidad("habPotion", hm.transform, 0);

@@ -99,6 +99,10 @@ public class GameManager : MonoBehaviour, IEventDispatcher
 		get { return _playerAnimation; }
 	}
 	
+	public Idioma idioma {
+		get { return _idioma; }
+	}
+	
 	public State state {
 		set {
 			_ira_time = 0f;

@@ -209,21 +209,44 @@ public class CutSceneTests
 		Assert.False(Visible("sphere1"));
 	}
 
-	// J34: XML "dialogo" (DIALOGO + 5 OPCION + FEEDBACK) reaches PracticaManager and waits until NextDialogo.
+	// J34: XML "dialogo" (DIALOGO + 5 OPCION + FEEDBACK): PracticaManager's Scroll shows the NPC's question (the NPC says it)
+	// and each option is a button; REPETIR keeps the question open, CORRECTA goes on with the cut-scene (here to its end),
+	// each writing the choice and the feedback; the Scroll hides once the NPC has said the feedback.
 	[Fact]
-	public void Dialogue_ReachesPracticaManagerAndWaits()
+	public void Dialogue_ShowsQuestionAndChoosingGoesOn()
 	{
 		Host.Start("Level1");
 		Jugando();
 		Pisar(-3, -12);
-		Play.Do("wait 0.1");
-		Assert.Contains("PracticaManager::MostrarDialogo enano", Engine.log);
-		Play.Do("wait 1");
+		string s = Play.Do("wait 0.1", "screen");
+		Assert.Contains("gui label enano> ¿Quién eres?", s);
+		Assert.Contains("gui button Tu peor pesadilla", s);
+		Assert.Contains("audio NPC_enano: enano_dialogo", s);
+		s = Play.Do("click ¿Cómo?", "wait 1", "screen");
 		Assert.Equal(GameManager.State.CUTSCENE, gm.state);
-		gm.NextDialogo();
-		Play.Do("wait 0.1");
+		Assert.Contains("  ¿Cómo?\n  enano> Ya veremos\n  Bien\n", s);
+		Assert.Contains("gui button Un héroe", s);
+		s = Play.Do("click Un héroe", "wait 0.1", "screen");
 		Assert.Equal(GameManager.State.MOVE, gm.state);
 		Assert.True(gm.guiInterfaz.visible);
+		Assert.DoesNotContain("gui button Un héroe", s);
+		Assert.DoesNotContain("GameManager::EndDialogo", Engine.log);
+		Assert.Contains("  Un héroe\n", s);
+		Assert.DoesNotContain("gui label", Play.Do("wait 2.5", "screen"));
+	}
+
+	// An INCORRECTA option ends the static cut-scene (EndDialogo); the feedback is in the game's language.
+	[Fact]
+	public void Dialogue_WrongChoiceEndsCutScene_FeedbackInLanguage()
+	{
+		Host.Start("Level1");
+		Jugando();
+		Play.Do("press escape", "wait 0.5", "click idioma_btn", "click resume_btn");
+		Pisar(-3, -12);
+		string s = Play.Do("wait 0.1", "click Nadie", "screen");
+		Assert.Contains("GameManager::EndDialogo", Engine.log);
+		Assert.Equal(GameManager.State.MOVE, gm.state);
+		Assert.Contains("  Nadie\n  enano> Ya veremos\n  Good\n", s);
 	}
 
 	// J36: XML "enanoMueve": NPCPOS, NPCMOV, NPCROT, NPCLKA (head look-at), NPCANIM, NPCTALK (audio + mouth morph by <ph b t>).

@@ -28,6 +28,7 @@ namespace UnityEngine
 		public static string typedText;
 		public static Vector3 mousePosition;
 		public static List<string> log = new List<string>();
+		public static List<string> drawn = new List<string>();
 
 		public static void Reset()
 		{
@@ -36,7 +37,7 @@ namespace UnityEngine
 			held.Clear(); down.Clear(); pressed.Clear(); axes.Clear();
 			loading = 0; frameCount = 0;
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1;
-			log.Clear(); quit = false; pendingLevel = clickPending = clickActive = typedText = loadedLevel = null;
+			log.Clear(); drawn.Clear(); quit = false; pendingLevel = clickPending = clickActive = typedText = loadedLevel = null;
 			mousePosition = Vector3.zero;
 			Random.rng = new System.Random(0);
 		}
@@ -80,7 +81,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (go.active && !go.destroyed) foreach (Animation a in go.components.OfType<Animation>().ToArray()) if (a.enabled) a.Advance(Time.deltaTime);
 			foreach (MonoBehaviour b in Behaviours(false)) Call(b, "LateUpdate", null, false);
-			clickActive = clickPending; clickPending = null;
+			clickActive = clickPending; clickPending = null; drawn.Clear();
 			foreach (MonoBehaviour b in Behaviours(false)) Call(b, "OnGUI", null, false);
 			clickActive = null;
 			foreach (Coroutine c in coroutines.ToArray()) if (c.Ready(true)) c.Step();

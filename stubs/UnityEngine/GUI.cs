@@ -1,5 +1,6 @@
 // Stand-in for Unity 3's GUI: GUIElement/GUITexture/GUIText as plain state; GUI/GUILayout draw nothing,
-// Button returns true for the label the host clicked (Engine.ClickLabel), TextField returns Engine.typedText when set.
+// Button returns true for the label the host clicked (Engine.ClickLabel), TextField returns Engine.typedText when set;
+// the strings of buttons and labels drawn in the last OnGUI pass are kept in Engine.drawn for the host's screen.
 namespace UnityEngine
 {
 	public class GUIElement : Behaviour { }
@@ -19,10 +20,10 @@ namespace UnityEngine
 	{
 		public static GUISkin skin;
 		public static Color color = Color.white;
-		public static bool Button(Rect position, string text) { return text != null && text == Engine.clickActive; }
+		public static bool Button(Rect position, string text) { Engine.drawn.Add("button " + text); return text != null && text == Engine.clickActive; }
 		public static string TextField(Rect position, string text, int maxLength) { return Engine.typedText ?? text; }
 		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) { return value; }
-		public static void Label(Rect position, string text) { }
+		public static void Label(Rect position, string text) { Engine.drawn.Add("label " + text); }
 		public static void Label(Rect position, Texture image) { }
 		public static void Label(Rect position, Texture image, GUIStyle style) { }
 		public static void FocusControl(string name) { }
@@ -32,7 +33,7 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(new Rect(), text); }
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Label(new Rect(), text); }
 		public static GUILayoutOption Width(float width) { return new GUILayoutOption { value = width }; }
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption { value = height }; }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
