@@ -15,6 +15,10 @@ public class BillBoard : MonoBehaviour {
 	
 	private float _currentTime;
 	
+	void Start() {
+		size = new Vector2(1f/uvAnimationTileX, 1f/uvAnimationTileY);
+	}
+	
 	void Update() {
 		_currentTime += Time.deltaTime;
 

@@ -807,12 +807,15 @@ public class CutSceneManager : MonoBehaviour
 			
 			
 			
-			//Estetica
-			gameManager.mainMenu.visible=true;
-			gameManager.guiInterfaz.visible=true;
-			gameManager.cameraGUI.enabled=true;
-			
-			gameManager.MostrarSubtitulo(false,0.2f);
+			//Estetica, si no queda una estatica reproduciendose
+			if(!isStaticPlaying())
+			{
+				gameManager.mainMenu.visible=true;
+				gameManager.guiInterfaz.visible=true;
+				gameManager.cameraGUI.enabled=true;
+				
+				gameManager.MostrarSubtitulo(false,0.2f);
+			}
 			
 			//-------------------------------
 		}
@@ -868,12 +871,15 @@ public class CutSceneManager : MonoBehaviour
 		}
 		_csp = cutScenePlayingAux;
 		//-------------------------------
-		//Estetica
-		gameManager.mainMenu.visible=true;
-		gameManager.guiInterfaz.visible=true;
-		gameManager.cameraGUI.enabled=true;
-		
-		gameManager.MostrarSubtitulo(false,0.2f);
+		//Estetica, si no queda una estatica reproduciendose
+		if(!isStaticPlaying())
+		{
+			gameManager.mainMenu.visible=true;
+			gameManager.guiInterfaz.visible=true;
+			gameManager.cameraGUI.enabled=true;
+			
+			gameManager.MostrarSubtitulo(false,0.2f);
+		}
 		
 		//-------------------------------
 		

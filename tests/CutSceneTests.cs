@@ -315,6 +315,19 @@ public class CutSceneTests
 		Assert.Contains("scene _finalDemo", Play.Do("wait 1", "screen"));
 	}
 
+	// J40: BillBoard steps through its 24x1 sprite sheet with time (10 frames a second).
+	[Fact]
+	public void BillBoard_AnimatesItsSpriteSheet()
+	{
+		Host.Start("Level1");
+		Material fuego = Play.Obj("fuego").renderer.material;
+		Play.Do("wait 0.2");
+		Assert.Equal(2f / 24, fuego.GetTextureOffset("_MainTex").x, 4);
+		Play.Do("wait 2.7");
+		Assert.Equal(5f / 24, fuego.GetTextureOffset("_MainTex").x, 4);
+		Assert.Equal(0, fuego.GetTextureOffset("_MainTex").y);
+	}
+
 	// J40 in Level1: DetachChildrenAndDestroy, ParticleRepos, AutoHide, PlayAnimation, RandomAnimation, PlaneAlphaDist,
 	// GUITextureResizer; a barrel hit (AutoDestroy, Trozo); a death (BloodEmitter, EnemyRagdoll). ParticleController: J32.
 	[Fact]

@@ -50,6 +50,17 @@ public class StoryTests
 		Assert.Equal(S.CUTSCENE, gm.state);
 	}
 
+	// The end of a DINAMIC cut-scene (the scene's "test", 2 s after the start) during the STATIC "intro" leaves the intro's
+	// look: HUD hidden, its subtitles shown.
+	[Fact]
+	public void DinamicEnd_KeepsStaticCutSceneLook()
+	{
+		Host.Start("Level1");
+		string s = Shown("press Space", "wait 1.1", "press escape", "wait 9");
+		Assert.Contains("text subtitulo1: You've come, Yeah!", s);
+		Assert.False(gm.guiInterfaz.visible || gm.mainMenu.visible);
+	}
+
 	// J5: in play (story start, intro cancelled once it can be) escape pauses: menu shown, time and sound stopped, DISABLED;
 	// resume gives MOVE back; exit loads StartMenu.
 	[Fact]

@@ -80,6 +80,7 @@ namespace UnityEngine
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+		public Vector2 GetTextureOffset(string propertyName) { Vector2 o; return offsets.TryGetValue(propertyName, out o) ? o : new Vector2(0, 0); }
 		public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
 	}
 
