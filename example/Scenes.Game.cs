@@ -42,6 +42,10 @@ public static partial class Scenes
 		mm.musical_event = Enumerable.Range(0, 18).Select(i => Clip("evento" + i, 3f)).Concat(new[] { Clip("CheckPoint", 2f) }).ToArray();
 
 		CameraSwap swap = Add<CameraSwap>("CameraSwap");	// Start before GameManager's, which calls CamGame
+		// The start menu, hidden, before the GameManager too: GameManager.Start shows it only when pruebas is false.
+		GUITexture logo = GuiTex("logo");
+		Button easy = Boton("easy_btn"), normal = Boton("normal_btn"), hard = Boton("hard_btn");
+		Menu menuStart = MenuDe("menuStart", false, logo, easy, normal, hard);
 		GameManager gm = survival ? Add<GameManagerSurvival>("GameManager") : Add<GameManager>("GameManager");
 		gm.pruebas = false;
 		gm.pruebas_showText = false;
@@ -71,7 +75,7 @@ public static partial class Scenes
 		sm.sangre = Enumerable.Range(0, 4).Select(i => Mancha("sangre" + i, sm.transform)).ToArray();
 
 		// HUD and menus (GUITexture/GUIText objects; the buttons are clicked by name). Each menu's showMenu is the state
-		// GameManager.Start gives it, so the order of the Starts does not matter.
+		// GameManager.Start gives it, so the order of the Starts does not matter (but for menuStart, above).
 		gm.barraVida = Barrita("barraVida");
 		gm.barraIra = Barrita("barraIra");
 		gm.hudGuiColorVerde = GuiTex("hudGuiColorVerde").transform;
@@ -80,7 +84,7 @@ public static partial class Scenes
 		gm.hudGuiColorRojo.gameObject.AddComponent<HudGuiColor>().color = Color.red;
 		gm.guiNegro = GuiTex("negro");
 		gm.guiNegro.enabled = !survival;
-		gm.logo = GuiTex("logo");
+		gm.logo = logo;
 		gm.guiMouse = GuiTex("cursor");
 		gm.guiTextPruebas = GuiText("pruebas");
 		gm.guiKills = GuiText("kills");
@@ -93,7 +97,8 @@ public static partial class Scenes
 		gm.subtitulos = MenuDe("subtitulos", false, gm.subtitleText1 = GuiText("subtitulo1"), gm.subtitleText2 = GuiText("subtitulo2"));
 		gm.menuPause = MenuDe("menuPause", false, GuiTex("pausa"), gm.resume_btn = Boton("resume_btn"), gm.exit_btn = Boton("exit_btn"),
 			gm.idioma_btn = BotonEstado("idioma_btn", null, "SP", "EN"));
-		gm.menuStart = MenuDe("menuStart", !survival, gm.logo, gm.easy_btn = Boton("easy_btn"), gm.normal_btn = Boton("normal_btn"), gm.hard_btn = Boton("hard_btn"));
+		gm.menuStart = menuStart;
+		gm.easy_btn = easy; gm.normal_btn = normal; gm.hard_btn = hard;
 		gm.guiAlert = MenuDe("guiAlert", false, GuiTex("alerta"), gm.guiAlert_title = GuiText("alert_title"), gm.guiAlert_msg = GuiText("alert_msg"),
 			gm.guiAlert_acept_btn = Boton("acept_btn"));
 

@@ -17,9 +17,10 @@ public static partial class Scenes
 		List<GameObject> gpo = new List<GameObject>();	// the CutSceneManager's gamePlayObject, named as the cut-scenes name them
 		Transform nivel = Obj("Nivel").transform;
 
-		// Floor (top at y 0): the path and both sides, with a gap right of the bridge over a kill zone.
+		// Floor (top at y 0): the path and both sides, with a gap right of the bridge; the kill zone lies under the whole
+		// level, so that a fall through the gap or off any edge ends in it.
 		Suelo(nivel, -20, 20, -20, 155); Suelo(nivel, -20, 6, 155, 185); Suelo(nivel, -20, 20, 185, 270);
-		Zona<KillZone>("KillZone", nivel, new Vector3(13, -6, 170), new Vector3(14, 4, 30));
+		Zona<KillZone>("KillZone", nivel, new Vector3(0, -6, 125), new Vector3(100, 4, 350));
 
 		CheckPoint cp0 = NuevoCheckPoint(0, Vector3.zero), cp1 = NuevoCheckPoint(1, new Vector3(0, 0, 60)), cp2 = NuevoCheckPoint(2, new Vector3(0, 0, 100)),
 			cp4 = NuevoCheckPoint(4, new Vector3(0, 0, 150)), cp3 = NuevoCheckPoint(3, new Vector3(0, 0, 190)), cp5 = NuevoCheckPoint(5, new Vector3(0, 0, 230));
@@ -128,10 +129,11 @@ public static partial class Scenes
 		}
 		mago.teleportPoint = tps.ToArray();
 
-		// CP5: torch zone (the cut-scene removes the torch blocker), torch on (XML), the end trigger; decoration.
+		// CP5: torch zone (the cut-scene removes the torch blocker), torch on (XML), the end trigger; decoration. Its enemies
+		// stand more than their sight (15) past the torch trigger, so that walking on lights the torch before they engage.
 		Corte(cp5.transform, new Vector3(0, 0, 6), "antorcha");
-		Oculto(Enemigo<EnemyController>("asqueroso", cp5.transform, new Vector3(-3, 0, 16), false));
-		Oculto(Enemigo<SkeletonController>("esqueleto", cp5.transform, new Vector3(3, 0, 16), false));
+		Oculto(Enemigo<EnemyController>("asqueroso", cp5.transform, new Vector3(-3, 0, 30), false));
+		Oculto(Enemigo<SkeletonController>("esqueleto", cp5.transform, new Vector3(3, 0, 30), false));
 		Corte(cp5.transform, new Vector3(0, 0, 12), "antorchaOn");
 		Corte(cp5.transform, new Vector3(0, 0, 26), "final");
 		Gpo(gpo, "antorchaStop", cp5.transform, new Vector3(0, 0, 8));

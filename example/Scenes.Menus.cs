@@ -40,6 +40,8 @@ public static partial class Scenes
 		Slider volume = Add<Slider>("volume");
 		volume.soundController = new[] { m.soundController };
 		volume.initial_volumen = 1;
+		volume.rect = new Rect(20, 20, 220, 20);	// dragged with `mouse X 738` (x 20..240 for 0..11) and `hold Mouse0`
+		volume.txt_rect = new Rect(250, 20, 40, 20);
 		m.play_btn = Boton("play_btn");
 		m.survival_btn = Boton("survival_btn");
 		m.controls_btn = BotonAnimado("controls_btn");

@@ -132,12 +132,13 @@ public class MenuTests : IDisposable
 		Assert.Same(play.textureOut, play.guiTexture.texture);
 	}
 
-	// J39: the menu's volume slider sets the volume of the menu sounds, and it holds while the slider is drawn.
+	// J39: the menu's volume slider, dragged with the mouse, sets the volume of the menu sounds, and it holds while the
+	// slider is drawn.
 	[Fact]
 	public void VolumeSlider_ReachesMenuSounds()
 	{
 		Host.Start("StartMenu");
-		Play.Do("set volume initial_volumen 5", "wait 0.1", "click controls_btn");
+		Play.Do("wait 0.1", "mouse 200 738", "hold Mouse0", "wait 0.1", "mouse 120 738", "wait 0.1", "release Mouse0", "mouse 20 738", "wait 0.1", "click controls_btn");
 		AudioSource click = Engine.Objects().Select(o => o.GetComponent<AudioSource>()).First(a => a != null && a.isPlaying && a.clip.name == "click");
 		Assert.Equal(5f, click.volume);
 	}

@@ -165,19 +165,18 @@ public class StoryTests
 		Assert.Equal(invocations, sk.totInvoke);
 	}
 
-	// J15 and the language rule: the button repaints the subtitle lines shown in the other language and back (the
-	// "antorcha" cut-scene's line has Spanish text only).
+	// J15 and the language rule: in the pause menu the button switches the language (state 1) and back (state 0),
+	// repainting the subtitle lines: the "antorcha" cut-scene's line has Spanish text only.
 	[Fact]
 	public void Language_RepaintsSubtitles()
 	{
-		Dev();
+		Play.Story();
+		Play.Do("press escape", "wait 0.5", "click idioma_btn", "click resume_btn");
+		Assert.Equal(1, gm.idioma_btn.currentState);
 		Pisar(0, 236);
 		Play.Do("wait 0.7");
-		Assert.Equal("This is a deadly place", gm.subtitleText1.text);
-		Play.Do("click idioma_btn");
 		Assert.Equal("", gm.subtitleText1.text);
-		Assert.Equal(1, gm.idioma_btn.currentState);
-		Play.Do("click idioma_btn");
+		Play.Do("wait 5", "press escape", "wait 0.5", "click idioma_btn");
 		Assert.Equal("This is a deadly place", gm.subtitleText1.text);
 		Assert.Equal(0, gm.idioma_btn.currentState);
 	}

@@ -39,7 +39,7 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1;
 			log.Clear(); drawn.Clear(); quit = false; pendingLevel = clickPending = clickActive = typedText = loadedLevel = null;
 			mousePosition = Vector3.zero;
-			Random.rng = new System.Random(0);
+			Random.rng = new System.Random(0); AudioListener.volume = 1;
 		}
 
 		public static List<GameObject> Objects() { return objects.Where(o => !o.destroyed).ToList(); }
@@ -120,8 +120,10 @@ namespace UnityEngine
 		public static void Release(string name) { held.Remove(name); }
 		public static void SetAxis(string name, float value) { axes[name] = value; }
 		public static void ClickLabel(string label) { clickPending = label; }
+		// As in Unity, mouse messages reach only an active object whose GUITexture, if it has one, is enabled.
 		public static void Click(GameObject go)
 		{
+			if (!go.active || (go.guiTexture != null && !go.guiTexture.enabled)) return;
 			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) Send(go, m, null);
 		}
 

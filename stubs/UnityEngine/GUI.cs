@@ -22,7 +22,14 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static bool Button(Rect position, string text) { Engine.drawn.Add("button " + text); return text != null && text == Engine.clickActive; }
 		public static string TextField(Rect position, string text, int maxLength) { return Engine.typedText ?? text; }
-		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) { return value; }
+		// While the left mouse button (the host's Mouse0) is held over the bar, the value follows the mouse's x across it
+		// (GUI y runs down from the top of the screen, Input.mousePosition's y up from the bottom).
+		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue)
+		{
+			float x = Engine.mousePosition.x - position.left, y = Screen.height - Engine.mousePosition.y - position.top;
+			if (!Engine.held.Contains("Mouse0") || x < 0 || x > position.width || y < 0 || y > position.height) return value;
+			return leftValue + x / position.width * (rightValue - leftValue);
+		}
 		public static void Label(Rect position, string text) { Engine.drawn.Add("label " + text); }
 		public static void Label(Rect position, Texture image) { }
 		public static void Label(Rect position, Texture image, GUIStyle style) { }
