@@ -289,6 +289,7 @@ public class PlayerController : MonoBehaviour, IActivable {
 		// el golpe interrumpe el ataque y la proteccion
 		_attack = null;
 		protect = false;
+		_playerAnimation.SetIdle();
 		int index = AnimationPlay.GetRandomAnimationByAccionDirection(animationsImpact, ap.actionDirection);
 		_playerAnimation.RTPlay(animationsImpact[index]);
 		_cameraController.DoTurbulence(ap.actionDirection, turb_duration, turb_power, turb_rot);

@@ -174,6 +174,20 @@ public class EnemyTests
 		Assert.Equal(0f, m.timeLastAttack);
 	}
 
+	// A fireball taken while guarding (Fire2 held) costs a life and ends the guard: after the impact the player walks again.
+	[Fact]
+	public void GuardedFireball_EndsGuard_PlayerWalksAgain()
+	{
+		GameManager gm = Play.Story();
+		CP(3).visible = true;
+		Pos = new Vector3(0, 0, 212);
+		Play.Do("hold Fire2", "wait 0.1");
+		Assert.True(gm.playerController.protect);
+		Assert.True(Hasta(() => gm.playerController.life == 4, 6));
+		Play.Do("release Fire2", "wait 1", "axis Vertical -1", "wait 1");
+		Assert.True(gm.playerTransform.position.z < 210, "z " + gm.playerTransform.position.z);
+	}
+
 	// J28: INSTANTIATE "enemy" (asquerosoCutScene) and the AsquerosoSpawn zone add their enemies to CP0; a kill removes
 	// the spawned one, the respawn after death removes the cut-scene's and puts the scene's asqueroso back.
 	[Fact]
