@@ -123,7 +123,7 @@ namespace UnityEngine
 		// As in Unity, mouse messages reach only an active object whose GUITexture, if it has one, is enabled.
 		public static void Click(GameObject go)
 		{
-			if (!go.active || (go.guiTexture != null && !go.guiTexture.enabled)) return;
+			if (go.guiTexture != null && !go.guiTexture.enabled) return;	// Send skips inactive objects
 			foreach (string m in new[] { "OnMouseEnter", "OnMouseDown", "OnMouseUp", "OnMouseExit" }) Send(go, m, null);
 		}
 
