@@ -69,6 +69,13 @@ public class PracticaManager : MonoBehaviour
 			visible = false;
 			scroll.Clear();
 		}
+		//cancelada la cut antes de elegir, la pregunta se cierra
+		if(_dialogo != null && !CutSceneManager.GetInstance().isStaticPlaying())
+		{
+			_dialogo = null;
+			visible = false;
+			scroll.Clear();
+		}
 	}
 	
 	protected void OnGUI()

@@ -241,9 +241,17 @@ public class CutSceneTests
 	{
 		Host.Start("Level1");
 		Jugando();
-		Play.Do("press escape", "wait 0.5", "click idioma_btn", "click resume_btn");
+		Play.Do("set dialogoTrigger oneShot false", "press escape", "wait 0.5", "click idioma_btn", "click resume_btn");
+		// Escape before a choice cancels the cut-scene and closes the open question.
 		Pisar(-3, -12);
-		string s = Play.Do("wait 0.1", "click Nadie", "screen");
+		string s = Play.Do("wait 0.1", "press escape", "wait 1", "screen");
+		Assert.Equal(GameManager.State.MOVE, gm.state);
+		Assert.DoesNotContain("gui label", s);
+		Assert.DoesNotContain("gui button Nadie", s);
+		Pisar(0, 0);
+		Play.Do("wait 0.1");
+		Pisar(-3, -12);
+		s = Play.Do("wait 0.1", "click Nadie", "screen");
 		Assert.Contains("GameManager::EndDialogo", Engine.log);
 		Assert.Equal(GameManager.State.MOVE, gm.state);
 		Assert.Contains("  Nadie\n  enano> Ya veremos\n  Good\n", s);
