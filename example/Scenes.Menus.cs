@@ -39,7 +39,7 @@ public static partial class Scenes
 		m.musicController.audioSource = music;
 		Slider volume = Add<Slider>("volume");
 		volume.soundController = new[] { m.soundController };
-		volume.initial_volumen = 1;
+		volume.initial_volumen = 10;
 		volume.rect = new Rect(20, 20, 220, 20);	// dragged with `mouse X 738` (x 20..240 for 0..11) and `hold Mouse0`
 		volume.txt_rect = new Rect(250, 20, 40, 20);
 		m.play_btn = Boton("play_btn");

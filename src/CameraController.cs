@@ -298,6 +298,10 @@ public class CameraController : MonoBehaviour
 		this._cutFollow = false;
 		this._moveTo = false;
 		this._y = this.cameraPlayerTransform.rotation.eulerAngles.x;
+		if (this._y > 180f)
+		{
+			this._y -= 360f;
+		}
 		this._x = this.cameraPlayerTransform.rotation.eulerAngles.y;
 	}
 
@@ -305,8 +309,8 @@ public class CameraController : MonoBehaviour
 	/// Casts lines from the head point to points lineOffset left and right of _camPosPosition. It
 	/// ignores hits on "cameraPosition" and hits no closer than _targetOffSet.z. It returns the
 	/// nearer valid hit minus distanceOffset, e.g. hits at 2.5 and 3 with an offset of 0.3 give
-	/// 2.2. With no valid hit it returns 0, which the caller reads as a clear view, and a hit
-	/// exactly distanceOffset away also yields 0.
+	/// 2.2. With no valid hit it returns 0, which the caller reads as a clear view; a valid hit
+	/// no farther than distanceOffset gives the smallest positive distance, at the head point.
 	/// </summary>
 	private float GetHitDistance(Vector3 playerPosition)
 	{
@@ -335,6 +339,10 @@ public class CameraController : MonoBehaviour
 		else if (flag2)
 		{
 			result = raycastHit2.distance - this.distanceOffset;
+		}
+		if ((flag || flag2) && result <= 0f)
+		{
+			result = Mathf.Epsilon;
 		}
 		return result;
 	}
@@ -376,7 +384,7 @@ public class CameraController : MonoBehaviour
 
 	public void AutoTarget(Vector3 direction, float timeIn)
 	{
-		this.AutoTarget(direction, this.autoTarget_maxSpeed, this.autoTarger_timeIn);
+		this.AutoTarget(direction, this.autoTarget_maxSpeed, timeIn);
 	}
 
 	/// <summary>

@@ -23,6 +23,7 @@ public class CameraFade : MonoBehaviour {
 		if (fadeTexture == null) {
 			fadeTexture = new Texture2D(1, 1);
 			fadeTexture.SetPixel(0, 0, Color.black);
+			fadeTexture.Apply();
 		}
 	}
 	

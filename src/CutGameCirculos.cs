@@ -154,6 +154,7 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
             _doorClosed = false;
         } else {
             if(_escapePressed) {
+                _escapePressed = false;
                 _gameManager.MouseShow(false);
                 Screen.lockCursor = true;
                 _visible = false;

@@ -82,6 +82,7 @@ public class CutSceneManager : MonoBehaviour
 
 		_dummyTex= new Texture2D(1,1);
 		_dummyTex.SetPixel(0,0, Color.clear);
+		_dummyTex.Apply();
 		_backgroundStyle = new GUIStyle();
 		_backgroundStyle.normal.background=movieBackground;
 
@@ -149,6 +150,7 @@ public class CutSceneManager : MonoBehaviour
 		
 		if(cutSceneId == -1)
 		{
+			_playState =-1;
 			Debug.LogError("!!! CutSceneManager:: La CutScene #"+cutSceneName+"# no esta en cutSceneManager y no se está grabando. Si se está grabando comprueba CUT.INIT, CUT.SAVE y que esta activo la casilla 'Activar Grabación' en CutCreator. Si no se está grabando comprueba que el xml esta asignado a CutSceneManager.");
 			return false;
 		}else
@@ -189,6 +191,7 @@ public class CutSceneManager : MonoBehaviour
 			if(_csp[redim].cutState==null)
 			{
 				Debug.LogError("!!! CutSceneManager::"+cutSceneName+" no tiene estado "+_csp[redim].cutSceneId);
+				System.Array.Resize(ref _csp, redim);
 				return false;
 			}
 			if(_csp[redim].cutState.type==CutState.Type.STATIC)
@@ -1351,6 +1354,7 @@ public class CutSceneManager : MonoBehaviour
 			
 			if(_movieId==movieIdEnd && _currentMovieTexture.isPlaying == false)
 			{
+				_movieId = -1;//la demo final se lanza una sola vez
 				StartCoroutine(FinalDemo());
 			}	
 			

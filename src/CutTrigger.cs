@@ -117,7 +117,7 @@ public class CutTrigger : MonoBehaviour {
 	
 		}
 		
-		_playerController.inCutSceneActivable = false;
+		if (_in) _playerController.inCutSceneActivable = false;
 
 	}
 	
@@ -160,6 +160,7 @@ public class CutTrigger : MonoBehaviour {
 		if (_in && other.tag == "Player")
 		{
 			_in = false;
+			_playerController.inCutSceneActivable = false;
 
 			if (_gameManagerState == GameManager.State.MOVE)
 			{

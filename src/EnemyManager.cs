@@ -159,7 +159,7 @@ public class EnemyManager : MonoBehaviour {
 		
 		_kills++;
 		if (_playerController.enemyAttacking != null) {
-			if (_playerController.enemyAttacking.name == enemy.name) {
+			if (_playerController.enemyAttacking == enemy) {
 				_playerController.enemyAttacking = null;
 			}
 		}
@@ -215,7 +215,7 @@ public class EnemyManager : MonoBehaviour {
 					//First ray detect if exist visual revolution
 					RaycastHit _hit = new RaycastHit();
 					if (Physics.Raycast(playerPosition, targetDir, out _hit, 5000f,_layer_Enemy_LevelCollision)) {
-						if (enemies[i].name == _hit.collider.name) {
+						if (enemies[i].gameObject == _hit.collider.gameObject) {
 							minDistanceAngle = sum;
 							best = enemies[i];
 						}

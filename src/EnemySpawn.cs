@@ -62,6 +62,7 @@ public class EnemySpawn : MonoBehaviour, IEnemySpawn {
 			Destroy(_enemyInvoke.gameObject);
 		}
 		
+		CancelInvoke("DoSpawn");
 		_spawn = false;
 		_fitsTime = true;
 		

@@ -7,8 +7,8 @@ public class FullScreenController : MonoBehaviour {
 	public ButtonState fullScreenButton ;
 	// Use this for initialization
 	void Start () {
-		// Start marks the button as windowed, so the first press switches to full screen.
-		fullScreenButton.currentState = 0 ;
+		// Start marks the button with the current screen mode, so the first press switches it.
+		fullScreenButton.currentState = Screen.fullScreen ? 1 : 0 ;
 		fullScreenButton.AddEventListener (ButtonState.EVENT_ONPRESS, pressListener);
 	}
 	

@@ -33,6 +33,6 @@ public class HudGuiColor : MonoBehaviour {
 		}
 		
 		Color newColor = new Color(color.r,color.g,color.b,_value);
-		renderer.sharedMaterial.SetColor("_Color",Color.red);
+		renderer.sharedMaterial.SetColor("_Color",newColor);
 	}
 }

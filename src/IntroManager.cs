@@ -20,6 +20,7 @@ public class IntroManager : MonoBehaviour
 		load.active = false;
 		_dummyTex = new Texture2D(1, 1);
 		_dummyTex.SetPixel(0, 0, Color.clear);
+		_dummyTex.Apply();
 		_backgroundStyle = new GUIStyle();
 		_backgroundStyle.normal.background = movieBackground;
 	}

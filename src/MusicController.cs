@@ -19,6 +19,7 @@ public class MusicController : MonoBehaviour
 	public void Play()
 	{
 		_play = true;
+		_stop = false;
 		_volumen = 0;
 		audioSource.audio.volume = 0;
 		audioSource.Play();

@@ -151,7 +151,7 @@ public class MusicManager : MonoBehaviour {
 				{
 					COMBAT.audio.volume += Time.deltaTime * CombatIn;
 				}
-				if (COMBAT.audio.volume >= 1)
+				if (COMBAT.audio.volume >= volCombat)
 				{
 					_combatOut = -1;
 				}
@@ -193,7 +193,7 @@ public class MusicManager : MonoBehaviour {
 				{
 					AMBIENT.audio.volume += Time.deltaTime * AmbientIn;
 				}
-				if (AMBIENT.audio.volume >= 1)
+				if (AMBIENT.audio.volume >= volAmbient)
 				{
 					_ambientOut = -1;
 				}
@@ -249,7 +249,7 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	public void MuteAmbient () {
-		_ambient = true;
+		_ambient = false;
 		AMBIENT.audio.volume = 0;
 	}
 	
@@ -280,7 +280,7 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	public void MuteAmbient (float fadeOut) {
-		_ambient = true;
+		_ambient = false;
 		if (fadeOut > 0)
 		{
 			_ambientOut = fadeOut;

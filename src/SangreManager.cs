@@ -111,7 +111,7 @@ public class SangreManager : MonoBehaviour {
 		
 		// Writes _life directly, bypassing the setter so that no overlay changes, and raises the
 		// stored count by one for the next comparison.
-		float a = ((_intLife+1)*_len) / full_life ;
+		float a = ((_intLife+1)*full_life) / _len ;
 		_life = Mathf.RoundToInt(a);
 		_intLife++;	
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class SoundController : MonoBehaviour
 {
@@ -38,7 +39,7 @@ public class SoundController : MonoBehaviour
 			int size = indexs.Length;
 			
 			float rnd = Random.value;
-			int index = Mathf.RoundToInt(rnd*(size-1));
+			int index = Mathf.Min((int)(rnd*size), size-1);
 			
 			indexPlaying = indexs[index];
 		} else {
@@ -63,7 +64,7 @@ public class SoundController : MonoBehaviour
 		if (find) {
 			Transform soundEmitter = Instantiate(soundEmitterPrefab, position, rotation) as Transform; 
 			SoundEmitter soundEmitter_script = soundEmitter.GetComponent(typeof(SoundEmitter)) as SoundEmitter;
-			soundEmitter_script.Play(audios[i].file);
+			soundEmitter_script.Play(audios[i].file, soundVolumen);
 		}
 		
 		return find;
@@ -82,22 +83,25 @@ public class SoundController : MonoBehaviour
 		get { return _indexPlaying; }
 		set { 
 			_indexPlaying = value;
-			Invoke("PlayAudio", audios[_indexPlaying].delay);
+			StartCoroutine(PlayAudio(_indexPlaying));
 
 		}
 	}
 
-	public void PlayAudio(){
+	public IEnumerator PlayAudio(int index){
+		if (audios[index].delay > 0f) {
+			yield return new WaitForSeconds(audios[index].delay);
+		}
 		Transform soundEmitter = Instantiate(soundEmitterPrefab, transform.position, Quaternion.identity) as Transform; 
 		SoundEmitter soundEmitter_script = soundEmitter.GetComponent(typeof(SoundEmitter)) as SoundEmitter;
-		soundEmitter_script.Play(audios[_indexPlaying].file, soundVolumen);
+		soundEmitter_script.Play(audios[index].file, soundVolumen);
 	}
 
 	public int Length {
 	    get { return audios.Length; }
 	}
 	public void SetVol(int vol){
-		this.soundVolumen = vol;
+		this.soundVolumen = vol / 10f;
 
 	}
 }

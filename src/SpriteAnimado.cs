@@ -83,7 +83,7 @@ public class SpriteAnimado : MonoBehaviour, IEventDispatcher {
 						break;
 					
 					case Type.PLAY_NUM:
-					
+						dispatchEvent(EVENT_ONCICLO);
 						if(_playCount >= playNum){
 							_atTheEnd = true;
 						}

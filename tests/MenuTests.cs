@@ -140,7 +140,7 @@ public class MenuTests : IDisposable
 		Host.Start("StartMenu");
 		Play.Do("wait 0.1", "mouse 200 738", "hold Mouse0", "wait 0.1", "mouse 120 738", "wait 0.1", "release Mouse0", "mouse 20 738", "wait 0.1", "click controls_btn");
 		AudioSource click = Engine.Objects().Select(o => o.GetComponent<AudioSource>()).First(a => a != null && a.isPlaying && a.clip.name == "click");
-		Assert.Equal(5f, click.volume);
+		Assert.Equal(0.5f, click.volume);
 	}
 
 	static void EndSurvival()

@@ -26,7 +26,7 @@ public class StoryTests
 
 	// J4 (and J35's StartGame): a difficulty button or Space sets the difficulty and hides the menu; movie 0 plays with its
 	// audio after the 1 s fade; its end (2 s while pruebasReducirDuracionVideo) or escape stops it and the static "intro"
-	// cut-scene plays (cinema bars, HUD hidden) with the music on.
+	// cut-scene plays (cinema bars, HUD hidden) with the ambient music muted by its MUSIC_AMBIENT action.
 	[Theory]
 	[InlineData("press Space", D.NORMAL, "wait 3.1")]
 	[InlineData("click easy_btn", D.EASY, "press escape")]
@@ -45,7 +45,7 @@ public class StoryTests
 		Assert.DoesNotContain("movie intro", s);
 		Assert.Contains("texture cine_arriba", s);
 		Assert.DoesNotContain("texture barraVida", s);
-		Assert.Contains("audio AMBIENT: ambient0", s);
+		Assert.DoesNotContain("audio AMBIENT", s);
 		Assert.True(CutSceneManager.GetInstance().isStaticPlaying());
 		Assert.Equal(S.CUTSCENE, gm.state);
 	}
@@ -228,7 +228,7 @@ public class StoryTests
 		Assert.Contains("audio AMBIENT: ambient2", s);
 	}
 
-	// MusicManager's fades: MOVE brings move and ambient in at 0.2/s; COMBAT brings combat in and takes move out at 0.2/s;
+	// MusicManager's fades: MOVE brings move and ambient in at 0.2/s; MuteAmbient(0.5) takes ambient out at 0.5/s; COMBAT brings combat in and takes move out at 0.2/s;
 	// a source stops at 0; CUTSCENE keeps only ambient; DEAD stops all and plays musical event 0.
 	[Fact]
 	public void MusicManager_FadesPerState()
@@ -239,6 +239,10 @@ public class StoryTests
 		Play.Do("wait 1");
 		Assert.Equal(move + 0.2f, mm.MOVE.volume, 3);
 		Assert.Equal(amb + 0.2f, mm.AMBIENT.volume, 3);
+		mm.MuteAmbient(0.5f);
+		amb = mm.AMBIENT.volume;
+		Play.Do("wait 0.2");
+		Assert.Equal(amb - 0.1f, mm.AMBIENT.volume, 3);
 		gm.state = S.COMBAT;
 		move = mm.MOVE.volume;
 		Play.Do("wait 1");

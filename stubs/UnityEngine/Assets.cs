@@ -44,6 +44,7 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public void SetPixel(int x, int y, Color color) { }
+		public void Apply() { }
 	}
 
 	// isPlaying while less than its audio clip's length (scaled time) has passed since Play.

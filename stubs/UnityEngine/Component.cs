@@ -49,6 +49,10 @@ namespace UnityEngine
 		{
 			Engine.timers.Add(new Engine.Timer { at = Time.time + time, target = this, method = methodName });
 		}
+		public void CancelInvoke(string methodName)
+		{
+			Engine.timers.RemoveAll(t => t.target == this && t.method == methodName);
+		}
 	}
 
 	public class YieldInstruction { }
