@@ -78,7 +78,8 @@ public class CutSceneTests
 	}
 
 	// Rules: STATEPLAY jumps to state 2 (the puzzle); escape cancels into the CANCELABLE state, whose End restores MOVE and
-	// HUD; the oneShot trigger does not replay on re-entry, its icon's Fire1 does, from the STATECHANGE state (2).
+	// HUD; the oneShot trigger does not replay on re-entry, its icon's Fire1 does, from the STATECHANGE state (2); an escape
+	// pressed during a sphere's turn does not close the replayed puzzle at its next click.
 	[Fact]
 	public void StatePlay_EscapeCancels_End_Fire1ReplaysFromChangedState()
 	{
@@ -89,7 +90,7 @@ public class CutSceneTests
 		Assert.Equal(GameManager.State.CUTSCENE, gm.state);
 		Assert.True(Visible("sphere1"));
 
-		Play.Do("press escape", "wait 0.8");
+		Play.Do("click sphere1", "wait 0.1", "press escape", "wait 1.4");
 		Assert.Equal(GameManager.State.MOVE, gm.state);
 		Assert.True(gm.guiInterfaz.visible);
 		Assert.False(Visible("sphere1"));
@@ -102,6 +103,8 @@ public class CutSceneTests
 		Play.Do("press Fire1", "wait 0.2");
 		Assert.Equal(GameManager.State.CUTSCENE, gm.state);
 		Assert.True(Visible("sphere1"));
+		Play.Do("click sphere3");
+		for (int i = 0; i < 100; i++, Play.Do("wait 0.02")) Assert.True(Visible("sphere1"), "closed at frame " + i);
 	}
 
 	// J30: CutTrigger plays for the player in MOVE, once; CutScenePlay plays its scene at 2 s; SoundTrigger's musical event.
@@ -311,7 +314,7 @@ public class CutSceneTests
 		Assert.True(Play.Obj("mageCutScene").animation.IsPlaying("disparo_nuevo"));
 	}
 
-	// J9: the "final" scene plays movie 1 (MOVIEPLAY) after 5 s; when movieIdEnd ends: fade and _finalDemo.
+	// J9: the "final" scene plays movie 1 (MOVIEPLAY) after 5 s; when movieIdEnd ends: one 1 s fade and _finalDemo.
 	[Fact]
 	public void FinalScene_MovieEnd_LoadsFinalDemo()
 	{
@@ -320,7 +323,9 @@ public class CutSceneTests
 		Pisar(0, 256);
 		Assert.Contains("movie final", Play.Do("wait 5.3", "screen"));
 		Assert.Contains("scene Level1", Play.Do("wait 20.2", "screen"));
-		Assert.Contains("scene _finalDemo", Play.Do("wait 1", "screen"));
+		Play.Do("wait 0.5");
+		Assert.True(Play.Get<CameraFade>().alpha > 0.8f);
+		Assert.Contains("scene _finalDemo", Play.Do("wait 0.5", "screen"));
 	}
 
 	// J40: BillBoard steps through its 24x1 sprite sheet with time (10 frames a second).

@@ -259,14 +259,15 @@ public class StoryTests
 		Assert.Equal(amb - 0.2f, mm.AMBIENT.volume, 3);
 	}
 
-	// J39: SoundController.Play starts the named clip on a new SoundEmitter after its delay, and the emitter goes when the
-	// clip ends; PlayAt (the "esqueleto" cut-scene's SOUND action) plays one at the cut-scene's point.
+	// J39: SoundController.Play starts the named clip on a new SoundEmitter after its delay, a sound asked for meanwhile
+	// too, and the emitter goes when the clip ends; PlayAt (the "esqueleto" cut-scene's SOUND action) plays one at the cut-scene's point.
 	[Fact]
 	public void SoundEffects_EmitterAfterDelayThenGone()
 	{
 		Dev();
 		gm.playerController.soundController.audios.First(a => a.name == "habSelect").delay = 0.2f;
 		Assert.DoesNotContain("habSelect", Shown("press Fire5"));
+		Assert.Contains("audio SoundEmitter(Clone): noFrenesy", Shown("press Space"));
 		Assert.Contains("audio SoundEmitter(Clone): habSelect", Shown("wait 0.2"));
 		Play.Do("wait 0.6");
 		Assert.Null(Play.Obj("SoundEmitter(Clone)"));
