@@ -40,7 +40,7 @@ public class CheckPointTests
 	}
 
 	// Reset (respawn) of CP0: the killed asqueroso back alive at its start, the summoned one destroyed and dropped,
-	// the broken barrel whole, the spawner free again.
+	// the broken barrel whole, the spawner free again, a spawn still pending dropped.
 	[Fact]
 	public void Reset_BringsBackEnemiesBreakablesAndSpawners()
 	{
@@ -71,6 +71,10 @@ public class CheckPointTests
 		Assert.True(barril.objTransform.gameObject.active);
 		Assert.False(barril.objTransform_roto_derecha.gameObject.active || barril.objTransform_roto_izquierda.gameObject.active);
 		Assert.False(spawner.spawnAlive);
+		Assert.True(spawner.Spawn(0.5f));
+		cpm.Reset();
+		Play.Do("wait 1.2");
+		Assert.Equal(new[] { asqueroso }, cp.enemies);
 	}
 
 	// GetEnemiesNear: only live, active enemies (of any checkpoint) within the distance of the player.

@@ -144,6 +144,13 @@ public class PlayerTests
 		Poner(0, 0, 9);		// barril1 3 behind (x -3)
 		Play.Do("wait 0.1");
 		Assert.True(Distancia() < 2.6f, "wall " + Distancia());
+		GameObject muro = new GameObject("muro");	// a wall right at the player's back: the camera stays at the head
+		muro.layer = 8;
+		muro.transform.position = new Vector3(-0.2f, 2, 9);
+		muro.AddComponent<BoxCollider>().size = new Vector3(0.1f, 4, 4);
+		Play.Do("wait 0.1");
+		Assert.InRange(gm.cameraTransform.position.x, -0.01f, 0.01f);
+		Object.Destroy(muro);
 
 		Raton(-1, 0.36f);
 		Poner(0, 0, 23.6f);
@@ -153,7 +160,8 @@ public class PlayerTests
 	}
 
 	// J18 + issue 5: the last life lost -> DEAD; the game-over camera with the dead picture; the checkpoint is reset (the hurt
-	// enemy whole again), the player back at its spawn with full life; after camGameOverTime the game camera and MOVE.
+	// enemy whole again), the player back at its spawn with full life; after camGameOverTime the game camera (at the
+	// checkpoint camera's pitch) and MOVE.
 	[Fact]
 	public void Death_GameOverThenRespawnAtCheckPoint()
 	{
@@ -162,6 +170,7 @@ public class PlayerTests
 		EnemyController e = Asqueroso();
 		Play.Do("press Fire1", "wait 0.5");
 		Assert.Equal(2, e.life);
+		CheckPointManager.GetInstance().current.cameraSpawn.rotation = Quaternion.Euler(-10, 0, 0);	// tilted up: pitch 350
 		pc.life = 1;
 		Golpe(e);
 		Assert.Equal(GameManager.State.DEAD, gm.state);
@@ -177,6 +186,7 @@ public class PlayerTests
 		s = Play.Do("wait 1.5", "screen");
 		Assert.Equal(GameManager.State.MOVE, gm.state);
 		Assert.Contains("camera Main Camera", s);
+		Assert.Equal(350, gm.cameraTransform.eulerAngles.x, 0);
 		Assert.False(gm.cameraFade.showDeadTexture);
 	}
 
