@@ -26,7 +26,8 @@ public class StoryTests
 
 	// J4 (and J35's StartGame): a difficulty button or Space sets the difficulty and hides the menu; movie 0 plays with its
 	// audio after the 1 s fade; its end (2 s while pruebasReducirDuracionVideo) or escape stops it and the static "intro"
-	// cut-scene plays (cinema bars, HUD hidden) with the ambient music muted by its MUSIC_AMBIENT action.
+	// cut-scene plays (cinema bars, HUD hidden) with the ambient music muted by its MUSIC_AMBIENT action
+	// (the game turns the music on 1.8 s later).
 	[Theory]
 	[InlineData("press Space", D.NORMAL, "wait 3.1")]
 	[InlineData("click easy_btn", D.EASY, "press escape")]
