@@ -229,8 +229,9 @@ public class StoryTests
 		Assert.Contains("audio AMBIENT: ambient2", s);
 	}
 
-	// MusicManager's fades: MOVE brings move and ambient in at 0.2/s; MuteAmbient(0.5) takes ambient out at 0.5/s; COMBAT brings combat in and takes move out at 0.2/s;
-	// a source stops at 0; CUTSCENE keeps only ambient; DEAD stops all and plays musical event 0.
+	// MusicManager's fades: MOVE brings move and ambient in at 0.2/s; MuteAmbient(0.5) takes ambient out at 0.5/s; COMBAT
+	// brings combat in and takes move out at 0.2/s; a source stops at 0; CUTSCENE keeps only ambient; DEAD stops all and
+	// plays musical event 0.
 	[Fact]
 	public void MusicManager_FadesPerState()
 	{
@@ -261,7 +262,8 @@ public class StoryTests
 	}
 
 	// J39: SoundController.Play starts the named clip on a new SoundEmitter after its delay, a sound asked for meanwhile
-	// too, and the emitter goes when the clip ends; PlayAt (the "esqueleto" cut-scene's SOUND action) plays one at the cut-scene's point.
+	// too, and the emitter goes when the clip ends; PlayAt (the "esqueleto" cut-scene's SOUND action) plays one at the
+	// cut-scene's point.
 	[Fact]
 	public void SoundEffects_EmitterAfterDelayThenGone()
 	{
