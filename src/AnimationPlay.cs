@@ -55,22 +55,22 @@ public class AnimationPlay
 	/// </summary>
 	public static float GetTime(AnimationPlay[] ac, string an)
 	{
-		bool flag = false;
-		int num = 0;
-		while (!flag && num < ac.Length)
+		bool found = false;
+		int index = 0;
+		while (!found && index < ac.Length)
 		{
-			if (ac[num].animation == an)
+			if (ac[index].animation == an)
 			{
-				flag = true;
+				found = true;
 			}
 			else
 			{
-				num++;
+				index++;
 			}
 		}
-		if (flag)
+		if (found)
 		{
-			return ac[num].action_time;
+			return ac[index].action_time;
 		}
 		return 0f;
 	}
@@ -81,66 +81,66 @@ public class AnimationPlay
 	/// </summary>
 	public static string GetAnimation(AnimationPlay[] ac, string an)
 	{
-		bool flag = false;
-		int num = 0;
-		while (!flag && num < ac.Length)
+		bool found = false;
+		int index = 0;
+		while (!found && index < ac.Length)
 		{
-			if (ac[num].animation == an)
+			if (ac[index].animation == an)
 			{
-				flag = true;
+				found = true;
 			}
 			else
 			{
-				num++;
+				index++;
 			}
 		}
-		if (flag)
+		if (found)
 		{
-			return ac[num].animation;
+			return ac[index].animation;
 		}
 		return null;
 	}
 
 	public static AnimationPlay GetAnimationPlay(AnimationPlay[] ac, string an)
 	{
-		bool flag = false;
-		int num = 0;
-		while (!flag && num < ac.Length)
+		bool found = false;
+		int index = 0;
+		while (!found && index < ac.Length)
 		{
-			if (ac[num].animation == an)
+			if (ac[index].animation == an)
 			{
-				flag = true;
+				found = true;
 			}
 			else
 			{
-				num++;
+				index++;
 			}
 		}
-		if (flag)
+		if (found)
 		{
-			return ac[num];
+			return ac[index];
 		}
 		return null;
 	}
 
 	public static int GetRandomAnimationByAccionDirection(AnimationPlay[] ats, AnimationPlay.ActionDirection ad)
 	{
-		int[] array = new int[ats.Length];
-		int num = 0;
+		int[] matches = new int[ats.Length];
+		int count = 0;
 		for (int i = 0; i < ats.Length; i++)
 		{
 			if (ats[i].actionDirection == ad)
 			{
-				array[num] = i;
-				num++;
+				matches[count] = i;
+				count++;
 			}
 		}
 		float value = UnityEngine.Random.value;
 		// Rounding makes the first and last matches half as likely as the middle ones: with 3
 		// matches, values below 0.25 pick index 0, values from 0.25 to 0.75 pick index 1, and
 		// values above 0.75 pick index 2.
-		int num2 = Mathf.RoundToInt(value * (float)(num - 1));
-		return array[num2];
+		int pick = Mathf.RoundToInt(value * (count - 1));
+		return matches[pick];
 	}
 
 	/// <summary>
@@ -149,22 +149,22 @@ public class AnimationPlay
 	/// </summary>
 	public static int[] GetAnimationByAccionDirection(AnimationPlay[] ats, AnimationPlay.ActionDirection ad)
 	{
-		int[] array = new int[ats.Length];
-		int num = 0;
+		int[] matches = new int[ats.Length];
+		int count = 0;
 		for (int i = 0; i < ats.Length; i++)
 		{
 			if (ats[i].actionDirection == ad)
 			{
-				array[num] = i;
-				num++;
+				matches[count] = i;
+				count++;
 			}
 		}
-		int[] array2 = new int[num];
-		for (int i = 0; i < num; i++)
+		int[] result = new int[count];
+		for (int i = 0; i < count; i++)
 		{
-			array2[i] = array[i];
+			result[i] = matches[i];
 		}
-		return array2;
+		return result;
 	}
 
 	/// <summary>

@@ -62,11 +62,10 @@ public class Animations
 	/// </summary>
 	public int AddAnimation(string name)
 	{
-		Apositions[] array = new Apositions[this._apositions.Length + 1];
-		this._apositions.CopyTo(array, 0);
-		this._apositions = array;
-		Apositions apositions = new Apositions(name);
-		this._apositions[this._apositions.Length - 1] = apositions;
+		Apositions[] grown = new Apositions[this._apositions.Length + 1];
+		this._apositions.CopyTo(grown, 0);
+		this._apositions = grown;
+		this._apositions[this._apositions.Length - 1] = new Apositions(name);
 		return this._apositions.Length - 1;
 	}
 

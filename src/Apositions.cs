@@ -63,9 +63,9 @@ public class Apositions
 
 	public int Add(Apos ap)
 	{
-		Apos[] array = new Apos[this._positions.Length + 1];
-		this._positions.CopyTo(array, 0);
-		this._positions = array;
+		Apos[] grown = new Apos[this._positions.Length + 1];
+		this._positions.CopyTo(grown, 0);
+		this._positions = grown;
 		this._positions[this._positions.Length - 1] = ap;
 		return this._positions.Length - 1;
 	}

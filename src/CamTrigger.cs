@@ -25,7 +25,7 @@ public class CamTrigger : MonoBehaviour
 
 	private CameraController _cameraController;
 
-	private Transform _playerTransfom;
+	private Transform _playerTransform;
 
 	private Vector3 _relativeForward;
 
@@ -34,7 +34,7 @@ public class CamTrigger : MonoBehaviour
 	protected void Start()
 	{
 		this._cameraController = GameManager.GetInstance().cameraController;
-		this._playerTransfom = GameManager.GetInstance().playerTransform;
+		this._playerTransform = GameManager.GetInstance().playerTransform;
 		this._relativeForward = base.transform.TransformDirection(Vector3.forward);
 		this._playerController = GameManager.GetInstance().playerController;
 		this.dir_fordward = base.transform.FindChild("fordward");
@@ -54,14 +54,14 @@ public class CamTrigger : MonoBehaviour
 	{
 		if (other.tag == "Player")
 		{
-			Vector3 vector = this._playerTransfom.TransformDirection(Vector3.forward);
+			Vector3 playerForward = this._playerTransform.TransformDirection(Vector3.forward);
 			// A positive dot product means the player's facing is within 90° of the zone's
 			// forward.
-			float num = Vector3.Dot(this._relativeForward.normalized, vector.normalized);
+			float facing = Vector3.Dot(this._relativeForward.normalized, playerForward.normalized);
 			// Entries with zero or negative verticalSpeed are ignored.
 			if (this._playerController.verticalSpeed > 0f)
 			{
-				if (num > 0f)
+				if (facing > 0f)
 				{
 					// The forward case uses the camera's own default speed and ramp time, while
 					// the reverse case uses this zone's maxSpeed and timeIn.

@@ -131,7 +131,7 @@ public class CameraController : MonoBehaviour
 
 	private Vector3 _moveTo_originalPosition;
 
-	private Quaternion _moveTo_oroginalRotation;
+	private Quaternion _moveTo_originalRotation;
 
 	private float _bounce_duration;
 
@@ -161,7 +161,7 @@ public class CameraController : MonoBehaviour
 
 	private float _autoTarget_maxSpeed;
 
-	private float _autoTarger_timeIn;
+	private float _autoTarget_timeIn;
 
 	private float _targetOffset_time;
 
@@ -169,10 +169,10 @@ public class CameraController : MonoBehaviour
 	{
 		get
 		{
-			Vector3 vector = this.cameraPlayerTransform.TransformDirection(Vector3.forward);
-			vector.y = 0f;
-			vector = vector.normalized;
-			return vector;
+			Vector3 forward = this.cameraPlayerTransform.TransformDirection(Vector3.forward);
+			forward.y = 0f;
+			forward = forward.normalized;
+			return forward;
 		}
 	}
 
@@ -184,9 +184,8 @@ public class CameraController : MonoBehaviour
 	{
 		get
 		{
-			Vector3 vector = this.forwardRelative;
-			Vector3 result = new Vector3(vector.z, 0f, -vector.x);
-			return result;
+			Vector3 forward = this.forwardRelative;
+			return new Vector3(forward.z, 0f, -forward.x);
 		}
 	}
 
@@ -315,32 +314,32 @@ public class CameraController : MonoBehaviour
 	private float GetHitDistance(Vector3 playerPosition)
 	{
 		float result = 0f;
-		Vector3 end = this._camPosPosition + this.rightRelative * this.lineOffset;
-		Vector3 end2 = this._camPosPosition - this.rightRelative * this.lineOffset;
-		RaycastHit raycastHit;
-		bool flag = Physics.Linecast(playerPosition, end, out raycastHit, this._levelCollider.value) && raycastHit.collider.name != "cameraPosition" && raycastHit.distance < this._targetOffSet.z;
-		RaycastHit raycastHit2;
-		bool flag2 = Physics.Linecast(playerPosition, end2, out raycastHit2, this._levelCollider.value) && raycastHit2.collider.name != "cameraPosition" && raycastHit2.distance < this._targetOffSet.z;
-		if (flag && flag2 == true)
+		Vector3 rightEnd = this._camPosPosition + this.rightRelative * this.lineOffset;
+		Vector3 leftEnd = this._camPosPosition - this.rightRelative * this.lineOffset;
+		RaycastHit rightHit;
+		bool rightBlocked = Physics.Linecast(playerPosition, rightEnd, out rightHit, this._levelCollider.value) && rightHit.collider.name != "cameraPosition" && rightHit.distance < this._targetOffSet.z;
+		RaycastHit leftHit;
+		bool leftBlocked = Physics.Linecast(playerPosition, leftEnd, out leftHit, this._levelCollider.value) && leftHit.collider.name != "cameraPosition" && leftHit.distance < this._targetOffSet.z;
+		if (rightBlocked && leftBlocked)
 		{
-			if (raycastHit.distance < raycastHit2.distance)
+			if (rightHit.distance < leftHit.distance)
 			{
-				result = raycastHit.distance - this.distanceOffset;
+				result = rightHit.distance - this.distanceOffset;
 			}
 			else
 			{
-				result = raycastHit2.distance - this.distanceOffset;
+				result = leftHit.distance - this.distanceOffset;
 			}
 		}
-		else if (flag)
+		else if (rightBlocked)
 		{
-			result = raycastHit.distance - this.distanceOffset;
+			result = rightHit.distance - this.distanceOffset;
 		}
-		else if (flag2)
+		else if (leftBlocked)
 		{
-			result = raycastHit2.distance - this.distanceOffset;
+			result = leftHit.distance - this.distanceOffset;
 		}
-		if ((flag || flag2) && result <= 0f)
+		if ((rightBlocked || leftBlocked) && result <= 0f)
 		{
 			result = Mathf.Epsilon;
 		}
@@ -353,33 +352,33 @@ public class CameraController : MonoBehaviour
 	/// </summary>
 	private void UpdatePositions(Vector3 playerPosition)
 	{
-		Vector3 vector = this._targetOffSet;
-		Vector3 vector2 = playerPosition;
+		Vector3 offset = this._targetOffSet;
+		Vector3 headPoint = playerPosition;
 		// A head point 1.9 above the player's position is where the wall check starts.
-		vector2.y += 1.9f;
-		playerPosition.y += vector.y;
+		headPoint.y += 1.9f;
+		playerPosition.y += offset.y;
 		// _camPosPosition still holds the previous call's value here, so the wall test trails by
 		// one update.
-		float hitDistance = this.GetHitDistance(vector2);
-		Vector3 vector3 = new Vector3(0f, 0f, -vector.z);
+		float hitDistance = this.GetHitDistance(headPoint);
+		Vector3 fullOffset = new Vector3(0f, 0f, -offset.z);
 		if (hitDistance != 0f)
 		{
-			float num = vector.z - hitDistance;
+			float pulledIn = offset.z - hitDistance;
 			// Example: a z of 4 pulled in to 2.5 with _nearMaxY 0.5 raises the camera by 0.75.
-			playerPosition.y += this._nearMaxY * num;
-			vector.z = hitDistance;
+			playerPosition.y += this._nearMaxY * pulledIn;
+			offset.z = hitDistance;
 		}
-		Vector3 vector4 = new Vector3(0f, 0f, -vector.z);
+		Vector3 reachOffset = new Vector3(0f, 0f, -offset.z);
 		this._y = this.ClampAngle(this._y, this.yMinLimit, this.yMaxLimit);
 		this._rotation = Quaternion.Euler(this._y, this._x, 0f);
 		// The x offset shifts the orbit point sideways along the camera's right.
-		Vector3 obj = this.rightRelative * vector.x;
-		Vector3 vector5 = this._rotation * vector3 + this._playerTransform.position + obj;
-		Vector3 normalized = (this._playerTransform.position - vector5).normalized;
-		this._camPosPosition = this._playerTransform.position - normalized * 5f;
-		// vector4.z is the negated distance, so this steps back from the raised player point, away
-		// from the player along the view line.
-		this._trueCamPosition = playerPosition + normalized * vector4.z;
+		Vector3 sideShift = this.rightRelative * offset.x;
+		Vector3 orbitPosition = this._rotation * fullOffset + this._playerTransform.position + sideShift;
+		Vector3 viewDirection = (this._playerTransform.position - orbitPosition).normalized;
+		this._camPosPosition = this._playerTransform.position - viewDirection * 5f;
+		// reachOffset.z is the negated distance, so this steps back from the raised player point,
+		// away from the player along the view line.
+		this._trueCamPosition = playerPosition + viewDirection * reachOffset.z;
 	}
 
 	public void AutoTarget(Vector3 direction, float timeIn)
@@ -401,29 +400,28 @@ public class CameraController : MonoBehaviour
 	/// </summary>
 	public void AutoTarget(Vector3 direction, float maxSpeed, float timeIn)
 	{
-		this._autoTarger_timeIn = timeIn;
+		this._autoTarget_timeIn = timeIn;
 		this._autoTarget_maxSpeed = maxSpeed;
 		this._autoTarget_direction = direction;
 		this._autoTarget_speed = 0f;
 		this._autoTarget_time = 0f;
-		Quaternion quaternion = Quaternion.LookRotation(this._autoTarget_direction);
-		this._autoTarget_x = Mathf.Round(quaternion.eulerAngles.y);
-		float num;
-		float num2;
+		this._autoTarget_x = Mathf.Round(Quaternion.LookRotation(this._autoTarget_direction).eulerAngles.y);
+		float increasingArc;
+		float decreasingArc;
 		// These compare the increasing and decreasing arcs and take the shorter. With _x 350 and
 		// target 10, the increasing arc is 20 and the decreasing one 340, so the camera turns
 		// upward through 360, which wraps to 0.
 		if (this._autoTarget_x > this._x)
 		{
-			num = this._autoTarget_x - this._x;
-			num2 = 360f - this._autoTarget_x + this._x;
+			increasingArc = this._autoTarget_x - this._x;
+			decreasingArc = 360f - this._autoTarget_x + this._x;
 		}
 		else
 		{
-			num2 = this._x - this._autoTarget_x;
-			num = 360f - this._x + this._autoTarget_x;
+			decreasingArc = this._x - this._autoTarget_x;
+			increasingArc = 360f - this._x + this._autoTarget_x;
 		}
-		if (num < num2)
+		if (increasingArc < decreasingArc)
 		{
 			this._autoTarget_dir = 1;
 		}
@@ -445,49 +443,48 @@ public class CameraController : MonoBehaviour
 			this._bounce_currentTime += Time.deltaTime / this._bounce_duration;
 			// The time is measured in passes of _bounce_duration; a LEFT shake flips the sign.
 			this._bounce = Mathfx.Bounce(this._bounce_currentTime % 1f) * this._bounce_power;
-			Vector3 zero = Vector3.zero;
-			Vector3 zero2 = Vector3.zero;
+			Vector3 shakeOffset = Vector3.zero;
+			Vector3 shakeRoll = Vector3.zero;
 			if (this._bounce_turbulence == AnimationPlay.ActionDirection.LEFT)
 			{
 				this._bounce *= -1f;
 			}
-			zero.y = this._bounce;
-			zero2.z = this._bounce * this._bounce_rot;
+			shakeOffset.y = this._bounce;
+			shakeRoll.z = this._bounce * this._bounce_rot;
 			// The shake ends once the time reaches 1, and the final write zeroes the offsets.
 			if (!(this._bounce_currentTime < 1f) || this._bounce_currentTime <= -1f)
 			{
 				this._bounce_do_turbulence = false;
-				zero.y = 0f;
-				zero2.z = 0f;
+				shakeOffset.y = 0f;
+				shakeRoll.z = 0f;
 				this._bounce_currentTime = 0f;
 			}
 			// Only LEFT and RIGHT add roll; CENTER and BACK shake vertically only.
 			// Quaternion.EulerAngles takes radians.
 			if (this._bounce_turbulence == AnimationPlay.ActionDirection.RIGHT || this._bounce_turbulence == AnimationPlay.ActionDirection.LEFT)
 			{
-				this.cameraTurbulenceTransform.localRotation = Quaternion.EulerAngles(zero2);
+				this.cameraTurbulenceTransform.localRotation = Quaternion.EulerAngles(shakeRoll);
 			}
-			this.cameraTurbulenceTransform.localPosition = zero;
+			this.cameraTurbulenceTransform.localPosition = shakeOffset;
 		}
 		if (this._autoTarget)
 		{
 			this._autoTarget_time += Time.deltaTime;
-			float num = Vector3.Angle(base.transform.TransformDirection(Vector3.forward), this._autoTarget_direction);
+			float angle = Vector3.Angle(base.transform.TransformDirection(Vector3.forward), this._autoTarget_direction);
 			// The speed goal scales with the remaining angle, e.g. maxSpeed 50 at 90° gives 12.5
 			// degrees per frame, never below autoTarget_minSpeed; the Lerp reaches it after timeIn
 			// seconds.
-			float num2 = this._autoTarget_maxSpeed * num / 360f;
-			float b = Mathf.Max(this.autoTarget_minSpeed, num2);
-			this._autoTarget_speed = Mathf.Lerp(this._autoTarget_speed, b, this._autoTarget_time / this._autoTarger_timeIn);
+			float speedGoal = Mathf.Max(this.autoTarget_minSpeed, this._autoTarget_maxSpeed * angle / 360f);
+			this._autoTarget_speed = Mathf.Lerp(this._autoTarget_speed, speedGoal, this._autoTarget_time / this._autoTarget_timeIn);
 			this.CalcularSegunStatusPlayer();
-			float num3 = this._autoTarget_speed * (float)this._autoTarget_dir;
+			float step = this._autoTarget_speed * this._autoTarget_dir;
 			// With no ramp time, steps under 5 degrees end the turn.
-			if (this._autoTarger_timeIn == 0f && Mathf.Abs(num3) < 5f)
+			if (this._autoTarget_timeIn == 0f && Mathf.Abs(step) < 5f)
 			{
-				num3 = 0f;
+				step = 0f;
 				this._autoTarget = false;
 			}
-			this._x += num3;
+			this._x += step;
 			if (this._x > 360f)
 			{
 				this._x -= 360f;
@@ -585,16 +582,13 @@ public class CameraController : MonoBehaviour
 						// the move fraction instead.
 						if (this._moveTo_time_rotation == 0f)
 						{
-							Quaternion rotation = Quaternion.Lerp(this._moveTo_oroginalRotation, this._moveTo_rotation, t);
-							this.cameraPlayerTransform.rotation = rotation;
+							this.cameraPlayerTransform.rotation = Quaternion.Lerp(this._moveTo_originalRotation, this._moveTo_rotation, t);
 						}
 						else
 						{
-							Quaternion rotation2 = Quaternion.Lerp(this._moveTo_oroginalRotation, this._moveTo_rotation, t2);
-							this.cameraPlayerTransform.rotation = rotation2;
+							this.cameraPlayerTransform.rotation = Quaternion.Lerp(this._moveTo_originalRotation, this._moveTo_rotation, t2);
 						}
-						Vector3 vector = Vector3.Lerp(this._moveTo_originalPosition, this._moveTo_position, t);
-						this.cameraPlayerTransform.position = vector;
+						this.cameraPlayerTransform.position = Vector3.Lerp(this._moveTo_originalPosition, this._moveTo_position, t);
 					}
 					else
 					{
@@ -626,7 +620,7 @@ public class CameraController : MonoBehaviour
 		this._moveTo_time_move = time_move;
 		this._moveTo_time_rotation = time_rotation;
 		this._moveTo_originalPosition = this.cameraPlayerTransform.position;
-		this._moveTo_oroginalRotation = this.cameraPlayerTransform.rotation;
+		this._moveTo_originalRotation = this.cameraPlayerTransform.rotation;
 		this._moveTo_position = direction;
 		this._moveTo_rotation = rotation;
 		this._moveTo_currentTime = 0f;
@@ -651,15 +645,15 @@ public class CameraController : MonoBehaviour
 			else
 			{
 				this._traveling_time += Time.deltaTime;
-				float num = this._traveling_time;
+				float t = this._traveling_time;
 				if (this._state == GameManager.State.MOVE)
 				{
 					// A negative t is clamped by Lerp, so entering MOVE snaps straight to the move
 					// presets while entering COMBAT ramps up.
-					num *= -1f;
+					t *= -1f;
 				}
-				this._targetOffSet = Vector3.Lerp(this.moveOffSet, this.combatkOffSet, num);
-				this._nearMaxY = Mathf.Lerp(this.moveMaxY, this.combatMaxY, num);
+				this._targetOffSet = Vector3.Lerp(this.moveOffSet, this.combatkOffSet, t);
+				this._nearMaxY = Mathf.Lerp(this.moveMaxY, this.combatMaxY, t);
 				if (this._traveling_time >= 1f)
 				{
 					this._travelling = false;
@@ -669,32 +663,32 @@ public class CameraController : MonoBehaviour
 		}
 		else
 		{
-			Vector3 vector;
-			float num2;
+			Vector3 offset;
+			float maxY;
 			if (this._playerController.protect)
 			{
-				vector = this.protectOffSet;
-				num2 = this.protectMaxY;
+				offset = this.protectOffSet;
+				maxY = this.protectMaxY;
 			}
 			else if (this._state == GameManager.State.MOVE)
 			{
-				vector = this.moveOffSet;
-				num2 = this.moveMaxY;
+				offset = this.moveOffSet;
+				maxY = this.moveMaxY;
 			}
 			else
 			{
-				vector = this.combatkOffSet;
-				num2 = this.combatMaxY;
+				offset = this.combatkOffSet;
+				maxY = this.combatMaxY;
 			}
 			// The timer restarts only when both the rise and the offset differ. If only one
 			// changes, the running timer is already past 1 and the new value lands at once.
-			if (num2 != this._nearMaxY && vector != this._targetOffSet)
+			if (maxY != this._nearMaxY && offset != this._targetOffSet)
 			{
 				this._targetOffset_time = 0f;
 			}
 			this._targetOffset_time += Time.deltaTime * this.protectSpeed;
-			this._targetOffSet = Vector3.Lerp(this._targetOffSet, vector, this._targetOffset_time);
-			this._nearMaxY = Mathf.Lerp(this._nearMaxY, num2, this._targetOffset_time);
+			this._targetOffSet = Vector3.Lerp(this._targetOffSet, offset, this._targetOffset_time);
+			this._nearMaxY = Mathf.Lerp(this._nearMaxY, maxY, this._targetOffset_time);
 		}
 	}
 

@@ -44,13 +44,13 @@ public class CutSceneEvent : MonoBehaviour {
 	/// new action's index: the third call returns 2.
 	/// </summary>
 	public	int	SetCutAEvent(CutAEvent cae){
-		int num = _cutAEvent.Length;
-		CutAEvent[] caeTemp = new CutAEvent[num+1];
+		int index = _cutAEvent.Length;
+		CutAEvent[] caeTemp = new CutAEvent[index+1];
 		
 		_cutAEvent.CopyTo(caeTemp,0);
-		caeTemp[num] = cae;
+		caeTemp[index] = cae;
 		_cutAEvent = caeTemp;
-		return num;
+		return index;
 	}
 	
 	public	CutAEvent	GetCutAEvent(int index){
@@ -71,7 +71,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -91,7 +91,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -101,20 +101,19 @@ public class CutSceneEvent : MonoBehaviour {
 	public	void	CUT_CAMERAPOS(string npcName, string animationName, float time,
 							string cutSceneName, string pointName){
 		
-		// The local named transform hides this component's own transform. Its pose is copied now,
-		// so moving the point later does not change the action.
-		Transform transform = _cut.Point(cutSceneName, pointName);
+		// The point's pose is copied now, so moving the point later does not change the action.
+		Transform point = _cut.Point(cutSceneName, pointName);
 		
 		CutAEvent_CameraPos cae = new CutAEvent_CameraPos();
-		cae.position = transform.position;
-		cae.rotation = transform.rotation;
+		cae.position = point.position;
+		cae.rotation = point.rotation;
 		
 		int id = SetCutAEvent(cae);
 		
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -136,7 +135,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -155,7 +154,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -173,7 +172,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -191,7 +190,7 @@ public class CutSceneEvent : MonoBehaviour {
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -204,21 +203,21 @@ public class CutSceneEvent : MonoBehaviour {
 		
 		// The particle's position and rotation are also taken from the point now, not when the
 		// event fires.
-		Transform transform = _cut.Point(cutSceneName, pointName);
+		Transform point = _cut.Point(cutSceneName, pointName);
 		
 		CutAEvent_Particle cae = new CutAEvent_Particle();
 		cae.particleName = particleName;
 		cae.duration = duration;
 		cae.blendigOut = blendingOut;
-		cae.position = transform.position;
-		cae.rotation = transform.rotation;
+		cae.position = point.position;
+		cae.rotation = point.rotation;
 		
 		int id = SetCutAEvent(cae);
 		
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	
@@ -228,18 +227,18 @@ public class CutSceneEvent : MonoBehaviour {
 	public	void	CUT_PLAYERPOS(string npcName, string animationName, float time,
 							string cutSceneName, string pointName){
 
-		Transform transform = _cut.Point(cutSceneName, pointName);
+		Transform point = _cut.Point(cutSceneName, pointName);
 		
 		CutAEvent_PlayerPos cae = new CutAEvent_PlayerPos();
-		cae.position = transform.position;
-		cae.rotation = transform.rotation;
+		cae.position = point.position;
+		cae.rotation = point.rotation;
 		
 		int id = SetCutAEvent(cae);
 		
 		AnimationEvent ae = new AnimationEvent();
 		ae.time = time;
 		ae.functionName = "AnimationEvent";
-		ae.floatParameter = (float)id;
+		ae.floatParameter = id;
 		
 		NpcLipsync nl =_cutSceneManager.GetNpcController(npcName);
 	

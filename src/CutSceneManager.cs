@@ -349,8 +349,8 @@ public class CutSceneManager : MonoBehaviour
 		case "Accion_OBJECTSTATE":{
 				string name=(accion as Accion_OBJECTSTATE).objName;
 				ObjectController.State state=(accion as Accion_OBJECTSTATE).state;
-				GameObject gameObject = GetGamePlayObject(name);
-				ObjectController oc=gameObject.GetComponent(typeof(ObjectController)) as ObjectController;
+				GameObject go = GetGamePlayObject(name);
+				ObjectController oc=go.GetComponent(typeof(ObjectController)) as ObjectController;
 				oc.state=state;
 			}					
 			break;			

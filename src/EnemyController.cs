@@ -454,7 +454,7 @@ public class EnemyController : Target, IEventDispatcher
             Vector3 downMotion = Vector3.zero;
             downMotion.y -= _gravity * Time.deltaTime;
             CollisionFlags collisionFlags = _controller.Move(downMotion * Time.deltaTime);
-            _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+            _grounded = collisionFlags == CollisionFlags.Below;
         }
     }
 
@@ -514,7 +514,7 @@ public class EnemyController : Target, IEventDispatcher
             moveVector = _moveDirection * speed;
             moveVector.y = moveVector.y - (_gravity * Time.deltaTime);
             CollisionFlags collisionFlags = _controller.Move(moveVector * Time.deltaTime);
-            _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+            _grounded = collisionFlags == CollisionFlags.Below;
 
 
         }
@@ -567,7 +567,7 @@ public class EnemyController : Target, IEventDispatcher
         moveVector = _moveDirection * speed;
         moveVector.y = moveVector.y - (_gravity * Time.deltaTime);
         CollisionFlags collisionFlags = _controller.Move(moveVector * Time.deltaTime);
-        _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+        _grounded = collisionFlags == CollisionFlags.Below;
     }
 
 
@@ -634,7 +634,7 @@ public class EnemyController : Target, IEventDispatcher
         moveVector = _moveDirection * speed;
         moveVector.y = moveVector.y - (_gravity * Time.deltaTime);
         CollisionFlags collisionFlags = _controller.Move(moveVector * Time.deltaTime);
-        _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+        _grounded = collisionFlags == CollisionFlags.Below;
 
 
         bool movingSides = ((int)collisionFlags & (int)CollisionFlags.Sides) == (int)CollisionFlags.Sides;
@@ -668,7 +668,7 @@ public class EnemyController : Target, IEventDispatcher
         moveVector = _moveDirection * speed;
         moveVector.y = moveVector.y - (_gravity * Time.deltaTime);
         CollisionFlags collisionFlags = _controller.Move(moveVector * Time.deltaTime);
-        _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+        _grounded = collisionFlags == CollisionFlags.Below;
 
     }
 
@@ -718,7 +718,7 @@ public class EnemyController : Target, IEventDispatcher
         moveVector = _moveDirection * speed;
         moveVector.y = moveVector.y - (_gravity * Time.deltaTime);
         CollisionFlags collisionFlags = _controller.Move(moveVector * Time.deltaTime);
-        _grounded = collisionFlags == CollisionFlags.Below ? true : false;
+        _grounded = collisionFlags == CollisionFlags.Below;
 
 
         bool movingSides = ((int)collisionFlags & (int)CollisionFlags.Sides) == (int)CollisionFlags.Sides;

@@ -5,8 +5,8 @@ public class GamePlayObject_swapMaterial : MonoBehaviour, IGamePlayObjectControl
 	public Material swapMaterial;
 	
 	public void PlayGO() {
-		MeshRenderer renderer = (gameObject.transform.GetComponent<MeshRenderer>());
+		MeshRenderer meshRenderer = gameObject.transform.GetComponent<MeshRenderer>();
 		
-		renderer.sharedMaterial = swapMaterial;
+		meshRenderer.sharedMaterial = swapMaterial;
 	}
 }

@@ -105,17 +105,17 @@ public class Sangre : MonoBehaviour {
 				}
 				
 				Color color = _sangreMesh.material.color;
-				float b = color.a;
+				float alpha = color.a;
 
-				b += fadeInSpeed;
-				if(b >= 1) {
-					b = 1;
+				alpha += fadeInSpeed;
+				if(alpha >= 1) {
+					alpha = 1;
 				}
 				
-				color.a = b;
+				color.a = alpha;
 				_sangreMesh.material.color = color;
 				
-				if ( b == 1 ) {
+				if ( alpha == 1 ) {
 					// Clearing _update here does not halt the machine, because the state setter
 					// sets it true again whenever the state actually changes.
 					_update = false;

@@ -116,12 +116,12 @@ public class SkeletonShieldController : EnemyController
 			
 		if(_preImpact_ap.actionDirection == AnimationPlay.ActionDirection.LEFT){			
 			Transform t_shield;
-			t_shield = (Transform)Instantiate(shieldPrefab_broken_L, shieldTransform_broken_L.position, shieldTransform_broken_L.rotation) as Transform;
+			t_shield = Instantiate(shieldPrefab_broken_L, shieldTransform_broken_L.position, shieldTransform_broken_L.rotation) as Transform;
 			t_shield.parent = null;
 			t_shield.GetComponent<Shield>().PlayAnimation();
 		}else{
 			Transform t_shield;
-			t_shield = (Transform)Instantiate(shieldPrefab_broken_R, shieldTransform_broken_R.position, shieldTransform_broken_R.rotation) as Transform;
+			t_shield = Instantiate(shieldPrefab_broken_R, shieldTransform_broken_R.position, shieldTransform_broken_R.rotation) as Transform;
 			t_shield.parent = null;
 			t_shield.GetComponent<Shield>().PlayAnimation();
 		}

@@ -155,7 +155,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	IEnumerator Round1()
 	{
 		// Integer division, so rounds 1 to 9 give 0, 10 to 19 give 1, and so on.
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		// Waiting on the banner means the first enemy appears about six seconds after the wave
 		// starts.
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
@@ -177,7 +177,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	
 	IEnumerator Round2()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 2 + typeRound;
 		if(enemyCount > 4)
@@ -205,7 +205,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	
 	IEnumerator Round3()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 2 + typeRound;
 		if(enemyCount > 4)
@@ -243,7 +243,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	
 	IEnumerator Round4()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 1 + typeRound;
 		// Shielded skeletons cap at 6 here, while the skeletons that follow cap at 4.
@@ -270,7 +270,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round5()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 4 + typeRound;
 		if(enemyCount > 8)
@@ -317,7 +317,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round6()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 
 		// These reward locks start only after the banner. NextRound sets frenesy back to READY and
@@ -357,7 +357,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round7()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		// The cap of 8 is reached only once typeRound is 7 or more.
 		int enemyCount = 1 + typeRound;
@@ -396,7 +396,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round8()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 1 + typeRound;
 		if(enemyCount > 4)
@@ -423,7 +423,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round9()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 		int enemyCount = 1 + typeRound;
 		// Each of the four groups is capped at 2 and has no pause between groups, so at most 8
@@ -471,7 +471,7 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 	}
 	IEnumerator Round10()
 	{
-		int typeRound = (int)round / 10;
+		int typeRound = round / 10;
 		yield return StartCoroutine(ShowRoundMessage(16, 5));
 
 		if(_gameManager.frenesy)
