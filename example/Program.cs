@@ -1,4 +1,4 @@
-// The start (issue 6): `dotnet run --project example -- [Scene]` builds the scene (default Intro), then runs
+// The start: `dotnet run --project example -- [Scene]` builds the scene (default Intro), then runs
 // frames at Engine.frameTime between typed commands, one a line, until `quit`, the end of input or Application.Quit.
 using System;
 using System.Collections.Generic;

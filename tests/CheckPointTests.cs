@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the CheckPointManager of Level1 (checkpoints 0-5 along +z), started as the example does.
+// The CheckPointManager of Level1 (checkpoints 0-5 along +z), started as the example does.
 public class CheckPointTests
 {
 	static CheckPointManager Nivel()

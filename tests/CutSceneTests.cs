@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Cut-scenes in Level1 (J9, J29-J34, J36, J37) and the FX utilities (J40), from the example's start: Space, escape skips
+// Cut-scenes in Level1 and the FX utilities, from the example's start: Space, escape skips
 // the movie, escape cancels the intro once cancelable. The player is then set into the trigger zones ("<name>Trigger").
 public class CutSceneTests
 {
@@ -28,7 +28,7 @@ public class CutSceneTests
 
 	static bool Visible(string name) { return Play.Obj(name).active; }
 
-	// J29: STATIC "antorcha": CUTSCENE, HUD off, subtitle, music, camera and player on its points; End restores; DESTROY ran.
+	// STATIC "antorcha": CUTSCENE, HUD off, subtitle, music, camera and player on its points; End restores; DESTROY ran.
 	[Fact]
 	public void StaticCutScene_TakesTheScreen_EndGivesItBack()
 	{
@@ -107,7 +107,7 @@ public class CutSceneTests
 		for (int i = 0; i < 100; i++, Play.Do("wait 0.02")) Assert.True(Visible("sphere1"), "closed at frame " + i);
 	}
 
-	// J30: CutTrigger plays for the player in MOVE, once; CutScenePlay plays its scene at 2 s; SoundTrigger's musical event.
+	// CutTrigger plays for the player in MOVE, once; CutScenePlay plays its scene at 2 s; SoundTrigger's musical event.
 	[Fact]
 	public void Triggers_MoveStateOneShot_CutScenePlay_SoundTrigger()
 	{
@@ -133,7 +133,7 @@ public class CutSceneTests
 		Assert.Contains("audio MUSICAL_EVENT: evento11", Play.Do("wait 0.1", "screen"));
 	}
 
-	// J31: CutCreator records its scenes from its CutPoints into Application.dataPath/XML_Assets and registers them.
+	// CutCreator records its scenes from its CutPoints into Application.dataPath/XML_Assets and registers them.
 	[Fact]
 	public void Recording_WritesXmlFromCutPoints_AndRegisters()
 	{
@@ -162,8 +162,8 @@ public class CutSceneTests
 		}
 	}
 
-	// J32 (+ ParticleController): the intro's NPCTALK starts enano's "cutscene" clip (~5 s in); its events: timed
-	// subtitles, camera cuts, a particle gone after its 1.5 s, End("intro").
+	// The intro's NPCTALK starts enano's "cutscene" clip (~5 s in); its events: timed subtitles, camera cuts, a
+	// particle (ParticleController) gone after its 1.5 s, End("intro").
 	[Fact]
 	public void IntroTrack_SubtitlesCameraParticleAndEnd()
 	{
@@ -187,7 +187,7 @@ public class CutSceneTests
 		Cerca(Punto("intro", "player"), gm.playerTransform.position);
 	}
 
-	// J33: at CUTGAME, sphere1 and sphere2 clicked once (uno -> dos) solve it: door state 3 plays (sound, door opens), the
+	// At CUTGAME, sphere1 and sphere2 clicked once (uno -> dos) solve it: door state 3 plays (sound, door opens), the
 	// cut-scene resumes and ends; runWhile then keeps the trigger shut.
 	[Fact]
 	public void CirclesPuzzle_SolvedOpensDoor_CutSceneResumes()
@@ -212,7 +212,7 @@ public class CutSceneTests
 		Assert.False(Visible("sphere1"));
 	}
 
-	// J34: XML "dialogo" (DIALOGO + 5 OPCION + FEEDBACK): PracticaManager's Scroll shows the NPC's question (the NPC says it)
+	// XML "dialogo" (DIALOGO + 5 OPCION + FEEDBACK): PracticaManager's Scroll shows the NPC's question (the NPC says it)
 	// and each option is a button; REPETIR keeps the question open, CORRECTA goes on with the cut-scene (here to its end),
 	// each writing the choice and the feedback; the Scroll hides once the NPC has said the feedback.
 	[Fact]
@@ -260,7 +260,7 @@ public class CutSceneTests
 		Assert.Contains("  Nadie\n  enano> Ya veremos\n  Good\n", s);
 	}
 
-	// J36: XML "enanoMueve": NPCPOS, NPCMOV, NPCROT, NPCLKA (head look-at), NPCANIM, NPCTALK (audio + mouth morph by <ph b t>).
+	// XML "enanoMueve": NPCPOS, NPCMOV, NPCROT, NPCLKA (head look-at), NPCANIM, NPCTALK (audio + mouth morph by <ph b t>).
 	[Fact]
 	public void Npc_MovesTurnsLooksAndTalksWithLipsync()
 	{
@@ -287,7 +287,7 @@ public class CutSceneTests
 		Assert.Equal(0, boca.vertices[2].y);
 	}
 
-	// J37: "puertaEngranaje" state 4: GOPLAYMATERIALSWAP, OBJECTSTATE (pylon set OFF as in the inspector); "mago": GOPLAY
+	// "puertaEngranaje" state 4: GOPLAYMATERIALSWAP, OBJECTSTATE (pylon set OFF as in the inspector); "mago": GOPLAY
 	// of the bridge runs its IGamePlayObjectController (clip, then particles).
 	[Fact]
 	public void SceneObjects_MaterialSwapObjectStateAndBridge()
@@ -314,7 +314,7 @@ public class CutSceneTests
 		Assert.True(Play.Obj("mageCutScene").animation.IsPlaying("disparo_nuevo"));
 	}
 
-	// J9: the "final" scene plays movie 1 (MOVIEPLAY) after 5 s; when movieIdEnd ends: one 1 s fade and _finalDemo.
+	// The "final" scene plays movie 1 (MOVIEPLAY) after 5 s; when movieIdEnd ends: one 1 s fade and _finalDemo.
 	[Fact]
 	public void FinalScene_MovieEnd_LoadsFinalDemo()
 	{
@@ -328,7 +328,7 @@ public class CutSceneTests
 		Assert.Contains("scene _finalDemo", Play.Do("wait 0.5", "screen"));
 	}
 
-	// J40: BillBoard steps through its 24x1 sprite sheet with time (10 frames a second).
+	// BillBoard steps through its 24x1 sprite sheet with time (10 frames a second).
 	[Fact]
 	public void BillBoard_AnimatesItsSpriteSheet()
 	{
@@ -341,8 +341,8 @@ public class CutSceneTests
 		Assert.Equal(0, fuego.GetTextureOffset("_MainTex").y);
 	}
 
-	// J40 in Level1: DetachChildrenAndDestroy, ParticleRepos, AutoHide, PlayAnimation, RandomAnimation, PlaneAlphaDist,
-	// GUITextureResizer; a barrel hit (AutoDestroy, Trozo); a death (BloodEmitter, EnemyRagdoll). ParticleController: J32.
+	// In Level1: DetachChildrenAndDestroy, ParticleRepos, AutoHide, PlayAnimation, RandomAnimation, PlaneAlphaDist,
+	// GUITextureResizer; a barrel hit (AutoDestroy, Trozo); a death (BloodEmitter, EnemyRagdoll). ParticleController: IntroTrack.
 	[Fact]
 	public void FxUtilities_DoTheirJobsInLevel1()
 	{

@@ -6,7 +6,7 @@ using Xunit;
 using S = IA_State.Type;
 using T = IA_Transition.Type;
 
-// The enemy jobs (J22-J28) and the rules under them (IA_Transition, EnemyManager), in Level1 started as the example does.
+// The enemy jobs and the rules under them (IA_Transition, EnemyManager), in Level1 started as the example does.
 // Level1: CP0 asqueroso at (3,0,34), AsquerosoSpawn zone z 39-41 (spawns at z 44); CP1 summoner at (0,0,80) with 3
 // spawners; hidden shield skeleton at (0,0,132) and mage at (0,0,220). Trigger bands across the path at z 5-7, 11-13, ...
 public class EnemyTests
@@ -30,9 +30,9 @@ public class EnemyTests
 		return Hasta(() => { if (!GameManager.GetInstance().playerAnimation.rtPlaying) Play.Do("press Fire1"); return cond(); }, max);
 	}
 
-	// J22: walking into its sight (14 m) the asqueroso alerts, chases to a slot and fights; the game turns to COMBAT with its music.
+	// Walking into its sight (14 m) the asqueroso alerts, chases to a slot and fights; the game turns to COMBAT with its music.
 	[Fact]
-	public void J22_EnemySeesPlayer_AlertChaseCombat()
+	public void EnemySeesPlayer_AlertChaseCombat()
 	{
 		GameManager gm = Play.Story();
 		EnemyController e = CP(0).enemies[0];
@@ -45,10 +45,10 @@ public class EnemyTests
 		Assert.Contains("audio COMBAT: combat0", Play.Do("screen"));
 	}
 
-	// J23: the 8 slots ring the player at 1.2 m high, 1-3 m out by compass; colliders take them (all in the spawn zone's
+	// The 8 slots ring the player at 1.2 m high, 1-3 m out by compass; colliders take them (all in the spawn zone's
 	// box, free again out of it); the two asquerosos hold two, and the manager sends one attacker per combat_time, in turn.
 	[Fact]
-	public void J23_SlotsRingPlayer_OneAttackerPerCombatTime()
+	public void SlotsRingPlayer_OneAttackerPerCombatTime()
 	{
 		GameManager gm = Play.Story("set CheckPoint0 combat_time_min 0.5", "set CheckPoint0 combat_time_max 0.8", "set Player damageEnemy 0");
 		AttackPosition[] slots = Play.Obj("AttackPositions").GetComponentsInChildren<AttackPosition>();
@@ -86,10 +86,10 @@ public class EnemyTests
 		Assert.Equal(2, slots.Count(ap => ap.state == AttackPosition.State.ASSIGNED));
 	}
 
-	// J24: a hit takes life, plays the impact clip, sheds blood and cuts the material; the last one leaves the dead body,
+	// A hit takes life, plays the impact clip, sheds blood and cuts the material; the last one leaves the dead body,
 	// counts the kill and frees the enemy's slot.
 	[Fact]
-	public void J24_HitsWoundThenKill()
+	public void HitsWoundThenKill()
 	{
 		GameManager gm = Play.Story("set Player damage 2");
 		EnemyController e = CP(0).enemies[0];
@@ -108,9 +108,9 @@ public class EnemyTests
 		Assert.Equal(AttackPosition.State.ON, slot.state);
 	}
 
-	// J25: the summoner casts as it chases: two asquerosos (MaxInvokeSpell) on two of its three free spawners join CP1.
+	// The summoner casts as it chases: two asquerosos (MaxInvokeSpell) on two of its three free spawners join CP1.
 	[Fact]
-	public void J25_SummonerCastsOnFreeSpawners()
+	public void SummonerCastsOnFreeSpawners()
 	{
 		Play.Story("set Player damageEnemy 0");
 		CheckPoint cp = CP(1);
@@ -128,9 +128,9 @@ public class EnemyTests
 		Assert.False(sk.CanCast());
 	}
 
-	// J26: the shield blocks hits until one of its blows lands on the player's guard: staggered, the next hit disarms it.
+	// The shield blocks hits until one of its blows lands on the player's guard: staggered, the next hit disarms it.
 	[Fact]
-	public void J26_ShieldBlocksUntilDisarmed()
+	public void ShieldBlocksUntilDisarmed()
 	{
 		Play.Story("set Player damageEnemy 0");
 		CP(2).visible = true;
@@ -149,10 +149,10 @@ public class EnemyTests
 		Assert.True(Golpear(() => sk.life < 3, 3));
 	}
 
-	// J27: the mage casts a fireball that hurts through the guard; hit, its ball breaks and it teleports (trace, then a
+	// The mage casts a fireball that hurts through the guard; hit, its ball breaks and it teleports (trace, then a
 	// teleport point); then it casts a new ball. The manager never sends it to melee.
 	[Fact]
-	public void J27_MageFireballTeleportNewBall()
+	public void MageFireballTeleportNewBall()
 	{
 		GameManager gm = Play.Story();
 		CP(3).visible = true;
@@ -188,10 +188,10 @@ public class EnemyTests
 		Assert.True(gm.playerTransform.position.z < 210, "z " + gm.playerTransform.position.z);
 	}
 
-	// J28: INSTANTIATE "enemy" (asquerosoCutScene) and the AsquerosoSpawn zone add their enemies to CP0; a kill removes
+	// INSTANTIATE "enemy" (asquerosoCutScene) and the AsquerosoSpawn zone add their enemies to CP0; a kill removes
 	// the spawned one, the respawn after death removes the cut-scene's and puts the scene's asqueroso back.
 	[Fact]
-	public void J28_SpawnedEnemiesJoinAndLeaveCheckPoint()
+	public void SpawnedEnemiesJoinAndLeaveCheckPoint()
 	{
 		Play.Story("set Player damage 3");
 		CheckPoint cp = CP(0);

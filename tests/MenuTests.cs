@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// The menu-side jobs (J1-J3, J7-J9, J39's slider, J41, J43), each scene started as the example does.
+// The menu-side jobs, each scene started as the example does.
 // Every test gets its own stubs/ScoreServer on a free local port, reached through SCORE_SERVER_URL.
 public class MenuTests : IDisposable
 {
@@ -34,7 +34,7 @@ public class MenuTests : IDisposable
 		return Play.Do(commands.Concat(new[] { "screen" }).ToArray()).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 	}
 
-	// J1: Space hides the intro and plays the movie with its audio; escape, or the movie's end, loads StartMenu.
+	// Space hides the intro and plays the movie with its audio; escape, or the movie's end, loads StartMenu.
 	[Theory]
 	[InlineData("press escape")]
 	[InlineData("wait 8.5")]
@@ -49,7 +49,7 @@ public class MenuTests : IDisposable
 		Assert.Equal("StartMenu", Engine.loadedLevel);
 	}
 
-	// J2: each click on the button flips the screen mode and the button's state (its texture).
+	// Each click on the button flips the screen mode and the button's state (its texture).
 	[Fact]
 	public void FullScreen_ButtonToggles()
 	{
@@ -64,7 +64,7 @@ public class MenuTests : IDisposable
 		}
 	}
 
-	// J3: play (button or Space) and survival fade the music and the screen out; the level loads after 1 s.
+	// Play (button or Space) and survival fade the music and the screen out; the level loads after 1 s.
 	[Theory]
 	[InlineData("press Space", "Level1")]
 	[InlineData("click play_btn", "Level1")]
@@ -80,7 +80,7 @@ public class MenuTests : IDisposable
 		Assert.Equal(level, Engine.loadedLevel);
 	}
 
-	// J3, J41: a sub-menu button hides the main menu and shows its own (textures and TextoGUI); back returns.
+	// A sub-menu button hides the main menu and shows its own (textures and TextoGUI); back returns.
 	[Theory]
 	[InlineData("controls")]
 	[InlineData("about")]
@@ -97,7 +97,7 @@ public class MenuTests : IDisposable
 		Assert.False(Play.Get<TextoGUI>().enabled);
 	}
 
-	// J3: exit quits the game.
+	// Exit quits the game.
 	[Fact]
 	public void MainMenu_ExitQuits()
 	{
@@ -106,7 +106,7 @@ public class MenuTests : IDisposable
 		Assert.True(Engine.quit);
 	}
 
-	// J3, J43: the menu asks the version server and shows its reply.
+	// The menu asks the version server and shows its reply.
 	[Fact]
 	public void MainMenu_ShowsServerVersion()
 	{
@@ -114,7 +114,7 @@ public class MenuTests : IDisposable
 		Assert.Contains("text version: latest version " + ScoreServer.LatestVersion, Shown("wait 0.1"));
 	}
 
-	// J41: the pointer on a button gives its OVER look and "over" sound, off it the OUT look;
+	// The pointer on a button gives its OVER look and "over" sound, off it the OUT look;
 	// an animated button runs its frames once (type NONE) and stays on the first (END_WITH_START).
 	[Fact]
 	public void GuiKit_ButtonStates()
@@ -132,7 +132,7 @@ public class MenuTests : IDisposable
 		Assert.Same(play.textureOut, play.guiTexture.texture);
 	}
 
-	// J39: the menu's volume slider, dragged with the mouse, sets the volume of the menu sounds, and it holds while the
+	// The menu's volume slider, dragged with the mouse, sets the volume of the menu sounds, and it holds while the
 	// slider is drawn.
 	[Fact]
 	public void VolumeSlider_ReachesMenuSounds()
@@ -149,7 +149,7 @@ public class MenuTests : IDisposable
 		Play.Do("set SurvivalPoints survivalKills 7", "set SurvivalPoints survivalRound 3", "wait 0.1");
 	}
 
-	// J7, J43: round and kills reached, the server's table; a typed name is saved, and the server's table has it.
+	// Round and kills reached, the server's table; a typed name is saved, and the server's table has it.
 	[Fact]
 	public void EndSurvival_SavesTypedName()
 	{
@@ -163,7 +163,7 @@ public class MenuTests : IDisposable
 		Assert.DoesNotContain("texture save_btn", s);
 	}
 
-	// J7: saving with no name is refused: the error sound and the name flashing red for 0.8 s.
+	// Saving with no name is refused: the error sound and the name flashing red for 0.8 s.
 	[Fact]
 	public void EndSurvival_EmptyNameFlashesRed()
 	{
@@ -176,7 +176,7 @@ public class MenuTests : IDisposable
 		Assert.Contains("texture save_btn", s);
 	}
 
-	// J7, J8, J9: the end screens show, and their button (or Space) leaves them.
+	// The end screens show, and their button (or Space) leaves them.
 	[Theory]
 	[InlineData("EndSurvival", "texture retry_btn", "click retry_btn", "Survival")]
 	[InlineData("EndSurvival", "texture menu_btn", "click menu_btn", "StartMenu")]

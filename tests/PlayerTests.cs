@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The player's jobs in Level1 (J10, J11, J17-J21) and issue 5's player rules, each from the example's start: the story
+// The player's jobs in Level1 and the player rules, each from the example's start: the story
 // begins (Space, escape skips the movie); the 31 s intro cut-scene, which escape does not cancel, is ended as the last
 // event of the enano's track ends it (End("intro")), its clip stopped. Far places are reached by moving the player.
 public class PlayerTests
@@ -56,7 +56,7 @@ public class PlayerTests
 	// An enemy's attack landing: the action event of its attack clip.
 	static void Golpe(EnemyController e) { e.ActionTime(new AnimationEvent { floatParameter = 0 }); }
 
-	// J10: walk along the camera's view (turned by the mouse), falling to the floor; walk/idle clips; Fire2 held protects and stops the walk.
+	// Walk along the camera's view (turned by the mouse), falling to the floor; walk/idle clips; Fire2 held protects and stops the walk.
 	[Fact]
 	public void Player_WalksWithCameraAndGravity_ProtectsWhileHeld()
 	{
@@ -80,7 +80,7 @@ public class PlayerTests
 		Assert.True(Anim("idle"));
 	}
 
-	// J10 + issue 5: Fire1 turns the player to the best target and hits it at the attack's action time; its last life kills it.
+	// Fire1 turns the player to the best target and hits it at the attack's action time; its last life kills it.
 	[Fact]
 	public void Attack_HitsBestTargetAtActionTime_Kills()
 	{
@@ -97,7 +97,7 @@ public class PlayerTests
 		Assert.NotNull(Play.Obj("asqueroso_muerto(Clone)"));
 	}
 
-	// Issue 5 + J17 + J11's shake: a hit while protecting costs no life but shakes the camera; an unprotected one shows a
+	// A hit while protecting costs no life but shakes the camera; an unprotected one shows a
 	// blood overlay with its sound; a potion (Fire3) gives the life back, clears the overlay and, the last one, needs power.
 	[Fact]
 	public void Hits_BlockedWhileProtecting_BloodOverlay_Potion()
@@ -126,7 +126,7 @@ public class PlayerTests
 		Assert.False(Play.Obj("sangre0").renderer.enabled);
 	}
 
-	// J11: mouse orbit; the protect offset brings the camera in; a breakable behind the player (level collision) pulls it
+	// Mouse orbit; the protect offset brings the camera in; a breakable behind the player (level collision) pulls it
 	// closer; walking forward into the CamTrigger turns it toward the trigger's "fordward" arrow (yaw 20).
 	[Fact]
 	public void Camera_OrbitProtectOffsetWallAndCamTrigger()
@@ -159,7 +159,7 @@ public class PlayerTests
 		Assert.True(yaw > 15 && yaw < 21, "yaw " + yaw);
 	}
 
-	// J18 + issue 5: the last life lost -> DEAD; the game-over camera with the dead picture; the checkpoint is reset (the hurt
+	// The last life lost -> DEAD; the game-over camera with the dead picture; the checkpoint is reset (the hurt
 	// enemy whole again), the player back at its spawn with full life; after camGameOverTime the game camera (at the
 	// checkpoint camera's pitch) and MOVE.
 	[Fact]
@@ -190,7 +190,7 @@ public class PlayerTests
 		Assert.False(gm.cameraFade.showDeadTexture);
 	}
 
-	// J21: walking off the floor right of the bridge falls into the "KillZone" trigger, which kills the player.
+	// Walking off the floor right of the bridge falls into the "KillZone" trigger, which kills the player.
 	[Fact]
 	public void KillZone_FallingInDies()
 	{
@@ -201,7 +201,7 @@ public class PlayerTests
 		Assert.Equal(0, pc.life);
 	}
 
-	// J19: the "antorchaOn" trigger (ANTORCHA action) puts out the fog-torch, lights the torch, moves the sword to the right
+	// The "antorchaOn" trigger (ANTORCHA action) puts out the fog-torch, lights the torch, moves the sword to the right
 	// hand; the player then walks and idles with the torch clips.
 	[Fact]
 	public void Torch_OnWithFogSwordRightAndTorchClips()
@@ -220,7 +220,7 @@ public class PlayerTests
 		Assert.Equal(gm.playerTransform.position, gm.fogAntorcha.transform.position);
 	}
 
-	// J20 + issue 5: the last potion drunk (Fire3) leaves the slot needing power; hitting the potion barrel breaks it (broken
+	// The last potion drunk (Fire3) leaves the slot needing power; hitting the potion barrel breaks it (broken
 	// model, splinters) and, when its potion has risen, adds a potion and readies the slot.
 	[Fact]
 	public void Barrel_BreaksAndItsPotionIsPickedUp()
@@ -246,7 +246,7 @@ public class PlayerTests
 		Assert.Equal(Hability.State.READY, slot.state);
 	}
 
-	// J20, PuertaReja: the first lever plays state 0 of "puertaEngranaje" (the right gear lights green), the second, with both
+	// PuertaReja: the first lever plays state 0 of "puertaEngranaje" (the right gear lights green), the second, with both
 	// broken, state 3 (the left gear, then the gate rises).
 	[Fact]
 	public void TwoLeverDoor_FirstGearThenGate()

@@ -5,7 +5,7 @@ using Xunit;
 using S = GameManager.State;
 using D = GameConfigManager.Dificult;
 
-// The story level's jobs J4, J5, J12-J16, J35, J38, J39, J42 and the wrath, ability, music and language rules, in Level1
+// The story level's jobs and the wrath, ability, music and language rules, in Level1
 // as the example builds it: the story start from its menu, or the dev start (`set GameManager pruebas true`: MOVE at 1.5 s).
 public class StoryTests
 {
@@ -24,7 +24,7 @@ public class StoryTests
 
 	static bool Activo(Hability h, string child) { return h.transform.FindChild(child).gameObject.active; }
 
-	// J4 (and J35's StartGame): a difficulty button or Space sets the difficulty and hides the menu; movie 0 plays with its
+	// A difficulty button or Space sets the difficulty and hides the menu; movie 0 plays with its
 	// audio after the 1 s fade; its end (2 s while pruebasReducirDuracionVideo) or escape stops it and the static "intro"
 	// cut-scene plays (cinema bars, HUD hidden) with the ambient music muted by its MUSIC_AMBIENT action
 	// (the game turns the music on 1.8 s later).
@@ -62,7 +62,7 @@ public class StoryTests
 		Assert.False(gm.guiInterfaz.visible || gm.mainMenu.visible);
 	}
 
-	// J5: in play (story start, intro cancelled once it can be) escape pauses: menu shown, time and sound stopped, DISABLED;
+	// In play (story start, intro cancelled once it can be) escape pauses: menu shown, time and sound stopped, DISABLED;
 	// resume gives MOVE back; exit loads StartMenu.
 	[Fact]
 	public void Pause_ResumeThenExit()
@@ -86,7 +86,7 @@ public class StoryTests
 		Assert.Equal(1f, Time.timeScale * AudioListener.volume);
 	}
 
-	// J12: each second the wrath falls 5 out of combat and rises 1 in combat; the bar's width follows (187 px full); the
+	// Each second the wrath falls 5 out of combat and rises 1 in combat; the bar's width follows (187 px full); the
 	// frenzy slot needs power until the wrath passes its threshold.
 	[Fact]
 	public void Wrath_FallsAtRestRisesInCombat()
@@ -107,7 +107,7 @@ public class StoryTests
 		Assert.False(Activo(hm.habFrenesy, "needPower"));
 	}
 
-	// J13: the potion gives 5 life and takes a potion (none left: NEEDPOWER; used then: red HUD and "noFrenesy").
+	// The potion gives 5 life and takes a potion (none left: NEEDPOWER; used then: red HUD and "noFrenesy").
 	// Frenzy (Fire5 selects it) is refused out of combat; in combat, READY: SPECIAL_FX with the camera at frenesyCam,
 	// fire on the arms, dual machetes and the overlay, then COMBAT again with frenzy attacks.
 	[Fact]
@@ -147,7 +147,7 @@ public class StoryTests
 		Assert.True(gm.player.animation.IsPlaying("frenesy_ataque1") || gm.player.animation.IsPlaying("frenesy_ataque2"));
 	}
 
-	// J14: on reaching a checkpoint (F2 warp to CP1) the difficulty sets the enemy attack pacing (EASY 2-5 s, NORMAL the
+	// On reaching a checkpoint (F2 warp to CP1) the difficulty sets the enemy attack pacing (EASY 2-5 s, NORMAL the
 	// checkpoint's times, HARD one second less) and, as it resets, the summoner skeleton's life and invocations.
 	[Theory]
 	[InlineData(D.EASY, 2, 5, 2, 3)]
@@ -166,7 +166,7 @@ public class StoryTests
 		Assert.Equal(invocations, sk.totInvoke);
 	}
 
-	// J15 and the language rule: in the pause menu the button switches the language (state 1) and back (state 0),
+	// The language rule: in the pause menu the button switches the language (state 1) and back (state 0),
 	// repainting the subtitle lines: the "antorcha" cut-scene's line has Spanish text only.
 	[Fact]
 	public void Language_RepaintsSubtitles()
@@ -182,7 +182,7 @@ public class StoryTests
 		Assert.Equal(0, gm.idioma_btn.currentState);
 	}
 
-	// J16: the "alerta" XML cut-scene's ALERT action shows the alert with its title and message; accept hides it.
+	// The "alerta" XML cut-scene's ALERT action shows the alert with its title and message; accept hides it.
 	[Fact]
 	public void Alert_ShownThenAccepted()
 	{
@@ -198,7 +198,7 @@ public class StoryTests
 		Assert.DoesNotContain("text alert_title", s);
 	}
 
-	// J35: the "final" cut-scene's MOVIEPLAY action plays movie 1 with its audio after its 5 s.
+	// The "final" cut-scene's MOVIEPLAY action plays movie 1 with its audio after its 5 s.
 	[Fact]
 	public void MoviePlayAction_PlaysMovie()
 	{
@@ -210,7 +210,7 @@ public class StoryTests
 		Assert.Contains("audio CutSceneManager: final_audio", s);
 	}
 
-	// J38: in MOVE the checkpoint's move and ambient clips play; the SoundTrigger plays its musical event; combat brings
+	// In MOVE the checkpoint's move and ambient clips play; the SoundTrigger plays its musical event; combat brings
 	// the combat clip in; a warp to another checkpoint loads its clips.
 	[Fact]
 	public void Music_ClipsPerStateEventAndCheckpoint()
@@ -261,7 +261,7 @@ public class StoryTests
 		Assert.Equal(amb - 0.2f, mm.AMBIENT.volume, 3);
 	}
 
-	// J39: SoundController.Play starts the named clip on a new SoundEmitter after its delay, a sound asked for meanwhile
+	// SoundController.Play starts the named clip on a new SoundEmitter after its delay, a sound asked for meanwhile
 	// too, and the emitter goes when the clip ends; PlayAt (the "esqueleto" cut-scene's SOUND action) plays one at the
 	// cut-scene's point.
 	[Fact]
@@ -280,7 +280,7 @@ public class StoryTests
 		Assert.Equal(p, Play.Obj("SoundEmitter(Clone)").transform.position);
 	}
 
-	// J42: with pruebas, F1-F5 warp to checkpoints 0-4 (player at its spawn); keypad / adds 10 wrath, + and - change life,
+	// With pruebas, F1-F5 warp to checkpoints 0-4 (player at its spawn); keypad / adds 10 wrath, + and - change life,
 	// * mutes; 1 swaps the camera's culling mask; 2 the camera effects; H shows the help. Overlays: HUDFPS, Rompible's
 	// buttons, TestNPCLipsync (a talk after 1 s), the enemies' debug TextMesh (CheckPoint.showDebugState).
 	[Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J6 survival mode (GameManagerSurvival + SurvivalSpawn) from Host.Start("Survival"): the first wave starts
+// Survival mode (GameManagerSurvival + SurvivalSpawn) from Host.Start("Survival"): the first wave starts
 // 10 s in (intro cut-scene), each wave shows its "Round N" banner for 1 + 5 s before spawning.
 public class SurvivalTests
 {
@@ -46,7 +46,7 @@ public class SurvivalTests
 		for (float t = 0; t < seconds && !until(); t += 0.2f) Play.Do("press Fire1", "wait 0.18");
 	}
 
-	// J6: "Round 1" banner with musical event 16, two asquerosos on the ring; killing them (typed attacks)
+	// "Round 1" banner with musical event 16, two asquerosos on the ring; killing them (typed attacks)
 	// ends the round: a potion, then the "Round 2" banner.
 	[Fact]
 	public void Survival_RoundBannerRingSpawnsAndClearedRoundRewards()
