@@ -14,7 +14,7 @@ public class Accion_DIALOGO : IAccion
 	private int _indexTalk;
 	private int _numDialogo;
 	private int _totDialogo;
-	private float _time;
+	private float _blending;
 	#endregion
 	
 	#region XML_AtributtesID
@@ -66,8 +66,8 @@ public class Accion_DIALOGO : IAccion
 	[XmlAttribute("blending")]
 	public float blending
 	{
-		get {return _time;}
-		set {_time = value;}
+		get {return _blending;}
+		set {_blending = value;}
 	}
 	#endregion
 	

@@ -14,7 +14,7 @@ public class Accion_FEEDBACK : IAccion
 	private string _feedbacksp;
 	private string _feedbacken;
 	private int _indexTalk;
-	private float _time;
+	private float _blending;
 	#endregion
 	
 	#region XML_AtributtesID
@@ -84,8 +84,8 @@ public class Accion_FEEDBACK : IAccion
 	[XmlAttribute("blending")]
 	public float blending
 	{
-		get {return _time;}
-		set {_time = value;}
+		get {return _blending;}
+		set {_blending = value;}
 	}
 	#endregion
 }

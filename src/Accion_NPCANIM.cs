@@ -10,7 +10,7 @@ public class Accion_NPCANIM : IAccion
 	private int _id;
 	private string _npcName;
 	private string _animation;
-	private float _time;
+	private float _blending;
 	#endregion
 	
 	#region XML_AtributtesID
@@ -45,8 +45,8 @@ public class Accion_NPCANIM : IAccion
 	[XmlAttribute("blending")]
 	public float blending
 	{
-		get {return _time;}
-		set {_time = value;}
+		get {return _blending;}
+		set {_blending = value;}
 	}
 	#endregion
 }

@@ -62,7 +62,7 @@ public class Accion_NPCLKA : IAccion
 	
 	public void Run(CutSceneManager cutSceneManager)
 	{
-		NpcLipsync aux = cutSceneManager.GetNpcController(npcName);
-		aux.LookAt(position, time, effect);
+		NpcLipsync npc = cutSceneManager.GetNpcController(npcName);
+		npc.LookAt(position, time, effect);
 	}
 }

@@ -51,7 +51,7 @@ public class Accion_NPCROT : IAccion
 	
 	public void Run(CutSceneManager cutSceneManager)
 	{
-		NpcLipsync aux = cutSceneManager.GetNpcController(npcName);
-		aux.Rotate(angle, time);
+		NpcLipsync npc = cutSceneManager.GetNpcController(npcName);
+		npc.Rotate(angle, time);
 	}
 }

@@ -9,7 +9,7 @@ public class Accion_NPCTALK : IAccion
     private string _npcName;
     private int _indexTalk;
     private string _animationName;
-    private float _time;
+    private float _blending;
 
     [XmlAttribute("id")]
     public int id
@@ -41,7 +41,7 @@ public class Accion_NPCTALK : IAccion
     [XmlAttribute("blending")]
     public float blending
     {
-        get { return _time; }
-        set { _time = value; }
+        get { return _blending; }
+        set { _blending = value; }
     }
 }

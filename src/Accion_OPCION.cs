@@ -7,7 +7,7 @@ public class Accion_OPCION : IAccion
 {
     private int _id;
 	private string _opcion;
-    private int _audio;
+    private int _indexAudio;
     private Cut.CUTOPCION _cutOpcion;
 
     [XmlAttribute("id")]
@@ -27,8 +27,8 @@ public class Accion_OPCION : IAccion
     [XmlAttribute("indexAudio")]
     public int indexAudio
     {
-        get { return _audio; }
-        set { _audio = value; }
+        get { return _indexAudio; }
+        set { _indexAudio = value; }
     }
 
     [XmlAttribute("cutOpcion")]

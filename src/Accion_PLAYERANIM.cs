@@ -7,7 +7,7 @@ public class Accion_PLAYERANIM : IAccion
 {
     private int _id;
     private string _animation;
-    private float _time;
+    private float _blending;
 
     [XmlAttribute("id")]
     public int id
@@ -26,7 +26,7 @@ public class Accion_PLAYERANIM : IAccion
     [XmlAttribute("blending")]
     public float blending 
     {
-        get {return _time;}
-        set{_time = value;}
+        get {return _blending;}
+        set{_blending = value;}
     }
 }

@@ -28,41 +28,41 @@ public class AnimationAttack : AnimationPlay{
 
 	public static int GetRandomNormalAnimationIdByHand(AnimationAttack[] ats, SwordHand hand){
 
-		int[] avaliables = new int[ats.Length];
-		int numAvaliables = 0 ;
+		int[] available = new int[ats.Length];
+		int availableCount = 0 ;
 
 		for(int i = 0 ; i < ats.Length ; i++){
 			if(ats[i].attackType == AttackType.NORMAL && ats[i].swordHand == hand){
-				avaliables[numAvaliables] = i ;
-				numAvaliables++ ;
+				available[availableCount] = i ;
+				availableCount++ ;
 			}
 		}
 
 		float value = Random.value;
 		// Rounding scales the random value onto 0 to count-1, so with three matches 0.4 gives
 		// round(0.8) = 1, and the first and last indices get half the weight of the middle ones.
-		int randomSelection = Mathf.RoundToInt(value*(numAvaliables-1));
-		return avaliables[randomSelection] ;
+		int randomSelection = Mathf.RoundToInt(value*(availableCount-1));
+		return available[randomSelection] ;
 
 	}
 
 	public static int[] GetNormalAnimationByHand(AnimationAttack[] ats, SwordHand hand){
-		int[] avaliables = new int[ats.Length];
-		int numAvaliables = 0 ;
+		int[] available = new int[ats.Length];
+		int availableCount = 0 ;
 		
 		for(int i = 0 ; i < ats.Length ; i++){
 			if(ats[i].attackType == AttackType.NORMAL && ats[i].swordHand == hand){
-				avaliables[numAvaliables] = i ;
-				numAvaliables++ ;
+				available[availableCount] = i ;
+				availableCount++ ;
 			}
 		}
 		// Copies only the filled part of the scratch array, so the result's length equals the
 		// number of matches.
-		int[] avaliablesArray = new int[numAvaliables] ;
-		for(int i = 0 ; i < numAvaliables ; i++){
-			avaliablesArray[i] = avaliables[i] ;			
+		int[] availableArray = new int[availableCount] ;
+		for(int i = 0 ; i < availableCount ; i++){
+			availableArray[i] = available[i] ;			
 		}
-		return avaliablesArray ;
+		return availableArray ;
 		
 	}
 

@@ -12,7 +12,7 @@ public class ButtonTextures{
 	public int playNum = 1;
 	public TypeEnd typeEnd;
 	
-	public float msFrame{
+	public float secondsPerFrame{
 		get{
 			return 1f/fps;
 		}
@@ -72,7 +72,7 @@ public class ButtonAnimated : MonoBehaviour, IEventDispatcher {
 		}
 		set{
 			_buttonState = value;
-			_currenTime = 0;
+			_currentTime = 0;
 			
 			switch(_buttonState){
 			case ButtonState.OFF:	
@@ -103,7 +103,7 @@ public class ButtonAnimated : MonoBehaviour, IEventDispatcher {
 	private EventDispatcher _eventDispatcher;
 	private ButtonTextures _currentTextures;
 	
-	private float _currenTime = 0;
+	private float _currentTime = 0;
 	
 	private SoundController _soundController;
 
@@ -121,9 +121,9 @@ public class ButtonAnimated : MonoBehaviour, IEventDispatcher {
 		
 			guiTexture.texture = _currentTextures.textures[_currentTextures.index];
 			
-			_currenTime += Time.deltaTime;
-			if(_currenTime > _currentTextures.msFrame){
-				_currenTime = 0;
+			_currentTime += Time.deltaTime;
+			if(_currentTime > _currentTextures.secondsPerFrame){
+				_currentTime = 0;
 				
 				_currentTextures.index ++;
 				

@@ -266,14 +266,14 @@ public class CameraController : MonoBehaviour
 		this._playerTransform = this._gameManager.playerTransform;
 		this._playerController = this._gameManager.playerController;
 		this._levelCollider = this._gameManager.levelCollision;
-		this._gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(this.stateChageListener));
+		this._gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(this.stateChangeListener));
 	}
 
 	/// <summary>
 	/// Any state change cancels a running travel blend. Entering CUTSCENE stores it in _oldState,
 	/// so leaving the cutscene later starts the glide back in LateUpdate.
 	/// </summary>
-	private void stateChageListener(Event e)
+	private void stateChangeListener(Event e)
 	{
 		this._travelling = false;
 		this._state = this._gameManager.state;
@@ -611,7 +611,7 @@ public class CameraController : MonoBehaviour
 	/// Starts a timed glide from the current camera pose, cancelling follow and auto-turn. The
 	/// preset _x of -186 wraps to 174 on the next orbit frame.
 	/// </summary>
-	public void MoveTo(Vector3 direction, Quaternion rotation, float time_move, float time_rotation)
+	public void MoveTo(Vector3 position, Quaternion rotation, float time_move, float time_rotation)
 	{
 		this._cutFollow = false;
 		this._moveTo = false;
@@ -621,7 +621,7 @@ public class CameraController : MonoBehaviour
 		this._moveTo_time_rotation = time_rotation;
 		this._moveTo_originalPosition = this.cameraPlayerTransform.position;
 		this._moveTo_originalRotation = this.cameraPlayerTransform.rotation;
-		this._moveTo_position = direction;
+		this._moveTo_position = position;
 		this._moveTo_rotation = rotation;
 		this._moveTo_currentTime = 0f;
 		this._autoTarget = false;

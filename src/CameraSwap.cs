@@ -6,12 +6,12 @@ public class CameraSwap : MonoBehaviour
 	public Camera cameraGameOver;
 	public Animation gameOverAnimation;
 	
-	private AudioListener camerInGame_audioListener;
+	private AudioListener cameraInGame_audioListener;
 	private AudioListener cameraGameOver_audioListener;
 	
 	void Start()
 	{
-		camerInGame_audioListener=cameraInGame.GetComponent(typeof(AudioListener)) as AudioListener;
+		cameraInGame_audioListener=cameraInGame.GetComponent(typeof(AudioListener)) as AudioListener;
 		cameraGameOver_audioListener=cameraGameOver.GetComponent(typeof(AudioListener)) as AudioListener;
 	}
 		
@@ -20,9 +20,9 @@ public class CameraSwap : MonoBehaviour
 	{
 		cameraInGame.depth=1;
 		
-		if(!camerInGame_audioListener.enabled)
+		if(!cameraInGame_audioListener.enabled)
 		{
-			camerInGame_audioListener.enabled=true;
+			cameraInGame_audioListener.enabled=true;
 		}
 	
 		if(gameOverAnimation)

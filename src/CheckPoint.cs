@@ -111,7 +111,7 @@ public class CheckPoint : MonoBehaviour
 		return moveAudioClip;
 	}
 	
-	public AudioClip GetAbientAudioClip()
+	public AudioClip GetAmbientAudioClip()
 	{
 		return ambientAudioClip;
 	}

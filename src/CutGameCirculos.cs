@@ -17,7 +17,7 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
     public CutGameCirculosSphere.State sphere_animation2_win;
     public CutGameCirculosSphere.State sphere_animation3_win;
 
-    private bool _look;
+    private bool _locked;
     private bool _doorClosed;
     private bool _visible;
     private bool _isEnd;
@@ -28,7 +28,7 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
     
     protected void Start () {
         _escapePressed = false;
-        _look = false;
+        _locked = false;
         _doorClosed = true;
         _visible = false;
         
@@ -52,7 +52,7 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
     
     protected void Update () {
         if(Input.GetButton("escape")) {
-            if(_look) {
+            if(_locked) {
                 _escapePressed = true;
             } else {
                 _gameManager.MouseShow(false);
@@ -64,11 +64,11 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
     }
     
     private void sphereListener(Event e) {
-        if(_look) {
+        if(_locked) {
             return;
         }
         
-        _look = true;
+        _locked = true;
         Screen.lockCursor = true;
         _gameManager.MouseShow(false);
         switch(e.target.name) {
@@ -163,7 +163,7 @@ public class CutGameCirculos : MonoBehaviour, ICutGame, ICutSceneRunWhile {
                 _gameManager.MouseShow(true);
                 Screen.lockCursor = false;
             }
-            _look = false;
+            _locked = false;
         }
     }
     

@@ -15,7 +15,7 @@ public class CutSceneManager : MonoBehaviour
 	private Transform player;
 	private Transform camera;
 	private MusicManager musicManager;
-	private SoundController soundManager;
+	private SoundController soundController;
 	private GameManager gameManager;
 	public PlayerController playerController;
 	private PlayerAnimation playerAnimation;
@@ -24,7 +24,7 @@ public class CutSceneManager : MonoBehaviour
 	private CutScene[] _cutScene;
 	//estado del CutScene
 	private CutScenePlaying[] _csp;
-	private bool _playinStatic;
+	private bool _playingStatic;
 	private int _cutScenePlayingId;
 	//State-------------------
 	private GameManager.State _oldState;
@@ -65,7 +65,7 @@ public class CutSceneManager : MonoBehaviour
 		_instance = this;
 		_playState=-1;
 		_endStatic = false;
-		_playinStatic = false;
+		_playingStatic = false;
 		_csp = new CutScenePlaying[0];
 		_cutScenePlayingId = 0;
 		_particles_indexPlaying = -1;
@@ -77,7 +77,7 @@ public class CutSceneManager : MonoBehaviour
 	{
 		//deserializo xml
 		_deserializeid = 0;
-		StartCoroutine(DeserializeCourrutine());
+		StartCoroutine(DeserializeCoroutine());
 	
 
 		_dummyTex= new Texture2D(1,1);
@@ -92,14 +92,14 @@ public class CutSceneManager : MonoBehaviour
 		playerController=gameManager.playerController;
 		playerAnimation=gameManager.playerAnimation;
 		cameraController = gameManager.cameraController;
-		soundManager=GetComponent(typeof(SoundController)) as SoundController;
+		soundController=GetComponent(typeof(SoundController)) as SoundController;
 		musicManager=MusicManager.GetInstance();
 		checkPointManager=CheckPointManager.GetInstance();
 		
 	
 	}
 
-	IEnumerator DeserializeCourrutine()
+	IEnumerator DeserializeCoroutine()
 	{
 		yield return new WaitForEndOfFrame();
 		while(_deserializeid<XMLCutScene.Length)
@@ -116,19 +116,19 @@ public class CutSceneManager : MonoBehaviour
 	int GetIdByName(string cutSceneName)
 	{
 		int pos = 0;
-		bool end = false;
-		while( !end && pos < _cutScene.Length)
+		bool found = false;
+		while( !found && pos < _cutScene.Length)
 		{
 			if(_cutScene[pos].name == cutSceneName)
 			{
-				end = true;
+				found = true;
 			}
 			else
 			{
 				pos++;
 			}
 		}
-		if(end)
+		if(found)
 		{
 			return pos;
 		}
@@ -196,7 +196,7 @@ public class CutSceneManager : MonoBehaviour
 			}
 			if(_csp[redim].cutState.type==CutState.Type.STATIC)
 			{
-				_playinStatic=true;
+				_playingStatic=true;
 				
 				//---------
 				//guardo estado para devolverlo cuando acabe la cutscene statica
@@ -360,8 +360,8 @@ public class CutSceneManager : MonoBehaviour
 			}break;
 		case "Accion_CHECKPOINT":{
 				int idCheckPoint=(accion as Accion_CHECKPOINT).idCheckPoint;
-				bool papi=(accion as Accion_CHECKPOINT).visible;
-				checkPointManager.GetCheckPoint(idCheckPoint).visible=papi;
+				bool visible=(accion as Accion_CHECKPOINT).visible;
+				checkPointManager.GetCheckPoint(idCheckPoint).visible=visible;
 			}break;
 		case "Accion_CANCELABLE":{
 				if(cp.cutState.type!=CutState.Type.STATIC)
@@ -566,7 +566,7 @@ public class CutSceneManager : MonoBehaviour
 				string soundName=(accion as Accion_SOUND).soundName;
 				Vector3 position=(accion as Accion_SOUND).position;
 				Quaternion rotation=(accion as Accion_SOUND).rotation;
-				soundManager.PlayAt(soundName,position, rotation);
+				soundController.PlayAt(soundName,position, rotation);
 			}break;
 		case "Accion_PARTICLE":{
 				string name=(accion as Accion_PARTICLE).name;
@@ -779,7 +779,7 @@ public class CutSceneManager : MonoBehaviour
 				
 				//---------
 				//el estado cambiara en la target del estado
-				_playinStatic=false;
+				_playingStatic=false;
 				gameManager.state=_oldState;
 				//end-------
 				
@@ -847,7 +847,7 @@ public class CutSceneManager : MonoBehaviour
 
 			//---------
 			//el estado cambiara en la target del estado
-			_playinStatic=false;
+			_playingStatic=false;
 			gameManager.state=_oldState;
 			//end-------
 			
@@ -917,7 +917,7 @@ public class CutSceneManager : MonoBehaviour
 		
 			//---------
 			//el estado cambiara en la target del estado
-			_playinStatic=false;
+			_playingStatic=false;
 			gameManager.state=_oldState;
 			//end-------
 			
@@ -1030,7 +1030,7 @@ public class CutSceneManager : MonoBehaviour
 	/**
 	 * Retorna el  transform de un npc en la cutscene
 	 * */
-	public Transform Get_npcTransform(string npcName)
+	public Transform GetNpcTransform(string npcName)
 	{
 		return GetNpcController(npcName).transform;
 	}
@@ -1186,12 +1186,12 @@ public class CutSceneManager : MonoBehaviour
 	{
 		//miro si ya esta ese gameobject
 		int pos = 0;
-		bool end = false;
-		while( !end && pos < gamePlayObject.Length)
+		bool found = false;
+		while( !found && pos < gamePlayObject.Length)
 		{
 			if(gamePlayObject[pos].name == gamePlayObject_name)
 			{
-				end = true;
+				found = true;
 			}
 			else
 			{
@@ -1199,7 +1199,7 @@ public class CutSceneManager : MonoBehaviour
 			}
 		}
 		
-		if(end)				//si esta busco el id completo
+		if(found)				//si esta busco el id completo
 		{
 
 			return gamePlayObject[pos];
@@ -1276,9 +1276,9 @@ public class CutSceneManager : MonoBehaviour
 			Transform prefabTransform=GetPrefab(prefabName);
 			//inicializa en la escena con position y rotation
 			Transform go_transform = Instantiate(prefabTransform,position,rotation)as Transform;
-			EnemyController go_eCOntrol=go_transform.GetComponent(typeof(EnemyController))as EnemyController;
-			go_eCOntrol.SetCheckPoint(checkPointManager.current);
-			checkPointManager.current.AddSpawnEnemie(go_eCOntrol);
+			EnemyController enemyController=go_transform.GetComponent(typeof(EnemyController))as EnemyController;
+			enemyController.SetCheckPoint(checkPointManager.current);
+			checkPointManager.current.AddSpawnEnemie(enemyController);
 		}else if(GetGamePlayObject(goName) ==null)
 		{
 		

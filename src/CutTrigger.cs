@@ -62,7 +62,7 @@ public class CutTrigger : MonoBehaviour {
 		
 		_gameManager = GameManager.GetInstance();
 		_gameManagerState = _gameManager.state;
-		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChageListener));
+		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChangeListener));
 		
 		_playerController = _gameManager.playerController;
 		
@@ -70,7 +70,7 @@ public class CutTrigger : MonoBehaviour {
 	
 	
 	
-	private void stateChageListener(Event e)
+	private void stateChangeListener(Event e)
 	{
 		if (_gameManager.state == GameManager.State.MOVE && _gameManagerState == GameManager.State.COMBAT && _in && ! _played_enter)
 		{

@@ -22,7 +22,7 @@ public class EndSurvivalManager : MonoBehaviour {
 	
 	
 	public string playerName;
-	private bool _shotInterface = false;
+	private bool _interfaceShown = false;
 	
 	
 	private int _myKills;
@@ -36,7 +36,7 @@ public class EndSurvivalManager : MonoBehaviour {
 	{
 		_soundController = GetComponent<SoundController>();
 			
-		_shotInterface = false;
+		_interfaceShown = false;
 		
 		Screen.showCursor = false;
 		MouseShow(false);
@@ -44,7 +44,7 @@ public class EndSurvivalManager : MonoBehaviour {
 		
 		menuEndSurvival.visible = false;
 		
-		retrySurival_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, restarSurvivalListener);
+		retrySurival_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, restartSurvivalListener);
 		menuSurvival_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, endSurvivalListener);
 		saveSurvival_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, saveListener);
 		
@@ -58,9 +58,9 @@ public class EndSurvivalManager : MonoBehaviour {
 	}
 	
 	
-	protected void restarSurvivalListener(Event e)
+	protected void restartSurvivalListener(Event e)
 	{	
-		Debug.Log("GameManagerSurvival::restarSurvivalListener");
+		Debug.Log("GameManagerSurvival::restartSurvivalListener");
 		
 		Application.LoadLevel("Survival");
 	}
@@ -145,13 +145,13 @@ public class EndSurvivalManager : MonoBehaviour {
 		
 		suvrivalMsg.text = www.data;
 		
-		_shotInterface	= true;
+		_interfaceShown	= true;
 	}
 	
 	
 	void OnGUI()
 	{
-		if(!_saved && _shotInterface)
+		if(!_saved && _interfaceShown)
 		{
 			GUI.SetNextControlName ("MyTextField");
 			GUI.FocusControl ("MyTextField");

@@ -40,7 +40,7 @@ public class EnemyAnimation : MonoBehaviour
 	private AnimationPlay.ActionDirection _bloodDirecion;
 	private float _bloodAnticipate;
 	private CameraController _cameraController;
-	private EnemyController _enemyConroller;
+	private EnemyController _enemyController;
 	private Transform _transform;
 	private Transform _playerTransform;
 	private PlayerController _playerController;
@@ -76,7 +76,7 @@ public class EnemyAnimation : MonoBehaviour
 	{
 		_gameManager = GameManager.GetInstance();
 		_cameraController = _gameManager.cameraController;
-		_enemyConroller = GetComponent<EnemyController>();
+		_enemyController = GetComponent<EnemyController>();
 		_bloodAnticipate = _gameManager.bloodAnticipate;
 		_bloodEmitter = GetComponentsInChildren<BloodEmitter>();
 		_transform = transform;
@@ -104,7 +104,7 @@ public class EnemyAnimation : MonoBehaviour
 		animation[ANIMATION_STRAFE_L_BACK].layer = -1;
 		animation[ANIMATION_ALERT].layer = -1;
 
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 		{
 			animation[ANIMATION_IDLE + SUFIXANIMATION].wrapMode = WrapMode.Loop;
 			animation[ANIMATION_IDLE_COMBAT + SUFIXANIMATION].wrapMode = WrapMode.Loop;
@@ -129,18 +129,18 @@ public class EnemyAnimation : MonoBehaviour
 	
 	protected virtual void ActionTimeEvent(AnimationEvent ae)
 	{
-		_enemyConroller.ActionTime(ae);
+		_enemyController.ActionTime(ae);
 	}
 	
 	void Update()
 	{
-		if(_enemyConroller.state == IA_State.Type.CHASE || 
-			_enemyConroller.state == IA_State.Type.GONEAR || 
-			_enemyConroller.state == IA_State.Type.GOFAR || 
-			_enemyConroller.state == IA_State.Type.GOHOME ||
-			(_enemyConroller.state == IA_State.Type.COMBAT && _enemyConroller.attacking))
+		if(_enemyController.state == IA_State.Type.CHASE || 
+			_enemyController.state == IA_State.Type.GONEAR || 
+			_enemyController.state == IA_State.Type.GOFAR || 
+			_enemyController.state == IA_State.Type.GOHOME ||
+			(_enemyController.state == IA_State.Type.COMBAT && _enemyController.attacking))
 		{
-			Vector3 dir = _enemyConroller.moveDirection;
+			Vector3 dir = _enemyController.moveDirection;
 			dir.y = 0;
 			float magnitude = dir.magnitude;
 			
@@ -198,7 +198,7 @@ public class EnemyAnimation : MonoBehaviour
 			}
 			else
 			{
-				if(_enemyConroller.state != IA_State.Type.COMBAT)
+				if(_enemyController.state != IA_State.Type.COMBAT)
 					SetIdleCombat();
 			}
 		}
@@ -211,7 +211,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetIdle()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_IDLE + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_IDLE, .2f);
@@ -219,7 +219,7 @@ public class EnemyAnimation : MonoBehaviour
 
 	public void SetIdleCombat()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_IDLE_COMBAT + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_IDLE_COMBAT, .2f);
@@ -227,7 +227,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetWalkCombat()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_WALK_COMBAT + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_WALK_COMBAT, .2f);
@@ -235,7 +235,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetWalkCombatBack()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_WALK_COMBAT_BACK + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_WALK_COMBAT_BACK, .2f);
@@ -243,7 +243,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetStrafeRight()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_STRAFE_R + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_STRAFE_R, .2f);
@@ -251,7 +251,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetStrafeRightBack()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_STRAFE_R_BACK + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_STRAFE_R_BACK, .2f);
@@ -259,7 +259,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetStrafeLeft()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_STRAFE_L + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_STRAFE_L, .2f);
@@ -267,7 +267,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetStrafeLeftBack()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_STRAFE_L_BACK + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_STRAFE_L_BACK, .2f);
@@ -275,7 +275,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void SetAlert()
 	{
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ANIMATION_ALERT + SUFIXANIMATION, .2f);
 		else
 			animation.CrossFade(ANIMATION_ALERT, .2f);
@@ -296,7 +296,7 @@ public class EnemyAnimation : MonoBehaviour
 	
 	public void PlayAttack(AnimationPlay ap)
 	{	
-		if(_enemyConroller.sufixAnimation)
+		if(_enemyController.sufixAnimation)
 			animation.CrossFade(ap.animation + SUFIXANIMATION, ap.blending);
 		else
 			animation.CrossFade(ap.animation, ap.blending);		
@@ -343,7 +343,7 @@ public class EnemyAnimation : MonoBehaviour
 
 	public void ShowBlood(AnimationPlay.ActionDirection direction)
 	{
-		_cameraController.DoTurbulence(direction, _enemyConroller.turb_duration, _enemyConroller.turb_power, _enemyConroller.turb_rot);
+		_cameraController.DoTurbulence(direction, _enemyController.turb_duration, _enemyController.turb_power, _enemyController.turb_rot);
 
 		BloodEmitter[] emisores = new BloodEmitter[0];
 		for(int i = 0; i < _bloodEmitter.Length; i++)
@@ -369,6 +369,6 @@ public class EnemyAnimation : MonoBehaviour
 			Debug.LogError("No se ecuentra ningún BloodEmitter de dirección " + direction + " en el enemigo " + name);
 		}
 		
-		_enemyConroller.NextMaterial(direction);
+		_enemyController.NextMaterial(direction);
 	}
 }

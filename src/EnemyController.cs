@@ -176,7 +176,7 @@ public class EnemyController : Target, IEventDispatcher
 
     protected Vector3           _chase_endPosition;
     protected Vector3 _gonear_endPosition;
-    protected bool              fistSpawn = true;
+    protected bool              firstSpawn = true;
 
     protected float _attacking_time = 0;
 
@@ -230,8 +230,8 @@ public class EnemyController : Target, IEventDispatcher
 
         while (!found && transitionFound < IA_state[_currentStateId].transition.Length)
         {
-            bool caca = IA_state[_currentStateId].transition[transitionFound].Ask(this);
-            if (caca) { found = true; }
+            bool transitionMatches = IA_state[_currentStateId].transition[transitionFound].Ask(this);
+            if (transitionMatches) { found = true; }
             else { transitionFound++; }
         }
 
@@ -475,13 +475,13 @@ public class EnemyController : Target, IEventDispatcher
         
         if (attackPosition == null)
         {
-            attackPosition = _enemyManager.GetAttackPossition(this);
+            attackPosition = _enemyManager.GetAttackPosition(this);
         }
         else {
             if (_currentTime > chaseSwapAttackPosition_time)
             {
                 _currentTime = 0;
-                AttackPosition newAttackPosition = _enemyManager.SwapMyAttackPossition(this);
+                AttackPosition newAttackPosition = _enemyManager.SwapMyAttackPosition(this);
                 if (newAttackPosition != null)
                 {
                     attackPosition.FreeAttackPosition(this);
@@ -853,8 +853,8 @@ public class EnemyController : Target, IEventDispatcher
         else
         {
             string animationName;
-            float decal;
-            _enemyAnimation.GetDead(_preImpact_ap, out animationName, out decal);
+            float delay;
+            _enemyAnimation.GetDead(_preImpact_ap, out animationName, out delay);
             
             Die( animationName, _preImpact_ap.actionDirection);
 
@@ -926,7 +926,7 @@ public class EnemyController : Target, IEventDispatcher
     public override void Reset(bool total)
     {
         _preImpact_Final = false;
-        if (spawn && ! fistSpawn)
+        if (spawn && ! firstSpawn)
         {
             _checkPoint.RemoveSpawnEnemie(this);
             Destroy(gameObject);
@@ -935,7 +935,7 @@ public class EnemyController : Target, IEventDispatcher
         {
 
 
-            fistSpawn = false;
+            firstSpawn = false;
             if (total || life <= 0)
             { 
                 _chase_endPosition = Vector3.zero;
@@ -969,19 +969,19 @@ public class EnemyController : Target, IEventDispatcher
     /// </summary>
     virtual public void ActionTime(AnimationEvent ae)
     {
-        int state = Mathf.RoundToInt( ae.floatParameter ) ;
+        int attackIndex = Mathf.RoundToInt( ae.floatParameter ) ;
 
         
         if (_playerController.protect)
         {
-            _playerController.DamageNO(_enemyAnimation.animationsAttack[state]);
+            _playerController.DamageNO(_enemyAnimation.animationsAttack[attackIndex]);
 
             _enemyAnimation.SetImpact( AnimationPlay.ActionDirection.RIGHT);
             soundController.Play("attackProtect");
         }
         else if ( _enemyAnimation.AttackImpact)
         {
-            _playerController.Damage(_enemyAnimation.animationsAttack[state]);
+            _playerController.Damage(_enemyAnimation.animationsAttack[attackIndex]);
         }
 
         _enemyAnimation.AttackImpact =true;

@@ -43,24 +43,24 @@ public class EnemyDead : MonoBehaviour {
 		if (_actionDirection != AnimationPlay.ActionDirection.CENTER) {
 			_levelCollision = GameManager.GetInstance().levelCollision;
 
-			Vector3 posY = this.transform.position;
-			posY.y += rayAddY;
+			Vector3 rayOrigin = this.transform.position;
+			rayOrigin.y += rayAddY;
 			
 			Vector3 fwd = this.transform.TransformDirection(Vector3.forward);
 			Vector3 yawR = this.transform.TransformDirection(Vector3.right);
 			
 			Vector3 nfwd = fwd;
-			Vector3 pc = (posY - nfwd*rayDistance_CENTER);
+			Vector3 pc = (rayOrigin - nfwd*rayDistance_CENTER);
 			
 			if (!onlyCENTER) {
 				if (_actionDirection == AnimationPlay.ActionDirection.LEFT) {
 					nfwd = fwd - yawR;
 					nfwd = nfwd.normalized;
-					pc = (posY - nfwd*rayDistance_LEFT);
+					pc = (rayOrigin - nfwd*rayDistance_LEFT);
 				} else {
 					nfwd = fwd + yawR;
 					nfwd = nfwd.normalized;
-					pc = (posY - nfwd*rayDistance_RIGHT);
+					pc = (rayOrigin - nfwd*rayDistance_RIGHT);
 				}
 			}
 			
@@ -68,15 +68,15 @@ public class EnemyDead : MonoBehaviour {
 			Vector3 pcr = pc + yawR*rayDistance;
 			Vector3 pcl = pc - yawR*rayDistance;
 			
-			Vector3 posr = posY + yawR*rayDistance;
-			Vector3 posl = posY - yawR*rayDistance;
+			Vector3 posr = rayOrigin + yawR*rayDistance;
+			Vector3 posl = rayOrigin - yawR*rayDistance;
 			
 			RaycastHit hitInfo;
-			bool posyCheck = Physics.Linecast(posY, pc, out hitInfo, _levelCollision) ? hitInfo.distance < rayDistance_CENTER : false;
+			bool poscCheck = Physics.Linecast(rayOrigin, pc, out hitInfo, _levelCollision) ? hitInfo.distance < rayDistance_CENTER : false;
 			bool posrCheck = Physics.Linecast(posr, pcr, out hitInfo, _levelCollision) ? hitInfo.distance < rayDistance_CENTER : false;
-			bool posfwdCheck = Physics.Linecast(posl, pcl, out hitInfo, _levelCollision) ? hitInfo.distance < rayDistance_CENTER : false;
+			bool poslCheck = Physics.Linecast(posl, pcl, out hitInfo, _levelCollision) ? hitInfo.distance < rayDistance_CENTER : false;
 			
-			if (posyCheck||posrCheck||posfwdCheck) {
+			if (poscCheck||posrCheck||poslCheck) {
 				_animationName = "dead";
 			}
 		}

@@ -12,7 +12,7 @@ public class EnemyManager : MonoBehaviour {
 	private PlayerController			_playerController;
 	private Transform					_playerTransform;
 	private AttackPosition[] 			_attackPosition;
-	private Transform 					_attackPostionTransform;
+	private Transform 					_attackPositionTransform;
 	private int							_kills;
 	
 	private CheckPoint _currentCheckPoint;
@@ -28,7 +28,7 @@ public class EnemyManager : MonoBehaviour {
     protected void Awake() { 
 		_instance = this;
 		_kills = 0;
-		_attackPostionTransform = transform;
+		_attackPositionTransform = transform;
 	}
 	
 	public static EnemyManager GetInstance() {
@@ -94,7 +94,7 @@ public class EnemyManager : MonoBehaviour {
 		_combat_time = Mathf.Lerp(_combat_time_min,_combat_time_max,time);
 	}
 	protected void Update() {
-		_attackPostionTransform.position = _playerTransform.position;
+		_attackPositionTransform.position = _playerTransform.position;
 		_currentTime += Time.deltaTime;
 		if (_gameManager.state != GameManager.State.SPECIAL_FX
 			&& _gameManager.state != GameManager.State.DEAD
@@ -153,7 +153,7 @@ public class EnemyManager : MonoBehaviour {
 	
 	public void EnemyDie(EnemyController enemy) {
 		
-		if (!EnemieNearAgry(nearDistanceEnemies_Player)) {
+		if (!EnemyNearAngry(nearDistanceEnemies_Player)) {
 			_gameManager.state = GameManager.State.MOVE;	
 		}
 		
@@ -168,19 +168,19 @@ public class EnemyManager : MonoBehaviour {
 		}
 	}
 	
-	private bool EnemieNearAgry(float distance) {
+	private bool EnemyNearAngry(float distance) {
 		EnemyController[] enemies = _checkPointManager.GetEnemiesNear(distance);
 		int count = enemies.Length;
-		bool agry = false;
+		bool angry = false;
 		int i=0;
-		while(!agry && i<count) {
+		while(!angry && i<count) {
 			if (enemies[i].state != IA_State.Type.IDLE) {
-				agry = true;
+				angry = true;
 			} else{
 				i++;
 			}
 		}
-		return agry;
+		return angry;
 	}
 	
 	public void Reset() {
@@ -252,7 +252,7 @@ public class EnemyManager : MonoBehaviour {
 		return best;
 	}
 	
-	public AttackPosition SwapMyAttackPossition(EnemyController enemy) {
+	public AttackPosition SwapMyAttackPosition(EnemyController enemy) {
 
 		int attackPositionId = enemy.attackPosition.id;
 		AttackPosition leftAttackPosition = GetNextAttackPosition(attackPositionId);
@@ -267,7 +267,7 @@ public class EnemyManager : MonoBehaviour {
 	}
 	
 	
-	private AttackPosition[] AttackPositio_on {
+	private AttackPosition[] FreeAttackPositions {
 		get {
 			AttackPosition[] list = new AttackPosition[0];
 			for (int i=0;i<_attackPosition.Length;i++) {
@@ -305,7 +305,7 @@ public class EnemyManager : MonoBehaviour {
 	}
 	
 	public bool NoAttackPos() {
-		AttackPosition[] attacksOn = AttackPositio_on;
+		AttackPosition[] attacksOn = FreeAttackPositions;
 		int count = attacksOn.Length;
 		if (count>0) {
 			return false;	
@@ -313,8 +313,8 @@ public class EnemyManager : MonoBehaviour {
 		return true;
 	}
 	
-	public AttackPosition GetAttackPossition (EnemyController enemy) {
-		AttackPosition[] attacksOn = AttackPositio_on;
+	public AttackPosition GetAttackPosition (EnemyController enemy) {
+		AttackPosition[] attacksOn = FreeAttackPositions;
 		int count = attacksOn.Length;
 		AttackPosition ap = null;
 		float dist = 99;

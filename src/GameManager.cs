@@ -287,7 +287,7 @@ public class GameManager : MonoBehaviour, IEventDispatcher
 		
 		StartCoroutine (LipDat());
 		
-		guiAlert_acept_btn.AddEventListener(Button.EVENT_ONPRESS, guiAceptListener);
+		guiAlert_acept_btn.AddEventListener(Button.EVENT_ONPRESS, guiAcceptListener);
 		idioma_btn.AddEventListener(Button.EVENT_ONPRESS, idiomaListener);
 		resume_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, resumeListener);
 		exit_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, exitListener);
@@ -515,23 +515,23 @@ protected virtual IEnumerator StartGame() {
 						ira += 10;
 					}
 					if (Input.GetKeyDown (KeyCode.KeypadPlus)) {
-						int maxL = _playerController.life;
-						maxL ++;
-						if (maxL > _playerController.full_life) {
-							maxL = _playerController.full_life;
+						int newLife = _playerController.life;
+						newLife ++;
+						if (newLife > _playerController.full_life) {
+							newLife = _playerController.full_life;
 						}
-						_playerController.life = maxL;
+						_playerController.life = newLife;
 					}
 					if (Input.GetKeyDown (KeyCode.KeypadMinus)) {
-						int maxL = _playerController.life;
-						maxL --;
+						int newLife = _playerController.life;
+						newLife --;
 						
-						if (maxL < 0) {
-							maxL = 0;
+						if (newLife < 0) {
+							newLife = 0;
 							_playerController.Die();
 						}
 						
-						_playerController.life = maxL;
+						_playerController.life = newLife;
 					}
 					
 					if (Input.GetKeyDown (KeyCode.KeypadMultiply)) {
@@ -1194,7 +1194,7 @@ protected virtual IEnumerator StartGame() {
 		}
 	}
 	
-	protected void guiAceptListener(Event e) {
+	protected void guiAcceptListener(Event e) {
 		guiAlert.visible = false;
 	}
 	

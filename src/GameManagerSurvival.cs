@@ -70,7 +70,7 @@ public class GameManagerSurvival : GameManager {
 	
 		StartCoroutine(LipDat());
 		
-		guiAlert_acept_btn.AddEventListener(Button.EVENT_ONPRESS, guiAceptListener);	
+		guiAlert_acept_btn.AddEventListener(Button.EVENT_ONPRESS, guiAcceptListener);	
 		idioma_btn.AddEventListener(Button.EVENT_ONPRESS,idiomaListener);
 		
 		resume_btn.AddEventListener(ButtonAnimated.EVENT_ONPRESS, resumeListener);

@@ -69,8 +69,8 @@ public class IA_Transition {
 		
 			case Type.PLAYER_DIS_UPPER:		return PlayerDisUpper(target);
 			case Type.PLAYER_DIS_LOWER:		return PlayerDisLower(target);
-			case Type.PLAYER_DIS_AROUND:		return PlayerDisArount(target);
-			case Type.PLAYER_DIS_DONTAROUND:		return !PlayerDisArount(target);
+			case Type.PLAYER_DIS_AROUND:		return PlayerDisAround(target);
+			case Type.PLAYER_DIS_DONTAROUND:		return !PlayerDisAround(target);
 			
 			case Type.CAN_CAST:		return CanCast(target);
 			case Type.CANT_CAST:		return !CanCast(target);
@@ -215,7 +215,7 @@ public class IA_Transition {
 	/// True when the player is near a ring of radius distance. With distance 10 and disAround 2, a
 	/// player at 11.5 gives 1.5 &lt; 2 and returns true; at 12 it returns false.
 	/// </summary>
-	bool PlayerDisArount(EnemyController target){
+	bool PlayerDisAround(EnemyController target){
 		Vector3 pos = _playerTransform.position;
 		float tmp = Vector3.Distance(pos,target.myTransform.position);
 		if (Mathf.Abs(tmp - distance) < target.disAround) return true;

@@ -6,7 +6,7 @@ public class IntroManager : MonoBehaviour
 	public Transform load;
 	public Transform camera;
 	public MovieTexture movie;
-	private bool _movie;
+	private bool _moviePlaying;
 	public float backgroundMovie_x;
 	public float backgroundMovie_y;
 	private GUIStyle _backgroundStyle;
@@ -28,7 +28,7 @@ public class IntroManager : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		if (_movie == false)
+		if (_moviePlaying == false)
 		{
 			if (Input.GetButtonDown ("Space")) {
 				Screen.showCursor = false;
@@ -39,13 +39,13 @@ public class IntroManager : MonoBehaviour
 				movie.Stop();
 				movie.Play ();
 				audio.Play ();
-				_movie = true;
+				_moviePlaying = true;
 			}
 		}
 		else
 		{
 			if (Input.GetButtonDown ("escape")) { 
-				_movie = false;
+				_moviePlaying = false;
 				load.active = true;
 				Application.LoadLevel ("StartMenu");
 			}
@@ -54,7 +54,7 @@ public class IntroManager : MonoBehaviour
 	
 	protected void OnGUI()
 	{
-		if (_movie == true)
+		if (_moviePlaying == true)
 		{
 			Rect rect = new Rect(backgroundMovie_x, backgroundMovie_y, Screen.width + 100, Screen.height + 100);
 			GUI.Label(rect, _dummyTex, _backgroundStyle);
@@ -66,7 +66,7 @@ public class IntroManager : MonoBehaviour
 			
 			if (movie.isPlaying == false)
 			{
-				_movie = false;
+				_moviePlaying = false;
 				load.active = true;
 				Application.LoadLevel ("StartMenu");
 			}

@@ -63,7 +63,7 @@ public class MageController : EnemyController
 	
 	private bool _teleporting;
 	
-	private bool _firsTime = true;
+	private bool _firstTime = true;
 	
 	private bool _vulnerable = true;
 	
@@ -92,7 +92,7 @@ public class MageController : EnemyController
 	{
 		_ready = false;
 		
-		_firsTime = false;
+		_firstTime = false;
 		
 		if(_ball){
 			float dis = Vector3.Distance(myTransform.position, _playerTransform.transform.position);
@@ -189,9 +189,9 @@ public class MageController : EnemyController
 			}
 			else{	
 				string animation = "";
-				float time;
+				float delay;
 				
-				_enemyAnimation.GetDead(_preImpact_ap, out animation, out time);
+				_enemyAnimation.GetDead(_preImpact_ap, out animation, out delay);
 				
 				Die(animation, _preImpact_ap.actionDirection);
 			}
@@ -286,7 +286,7 @@ public class MageController : EnemyController
 			return false;
 		}
 		
-		if(_firsTime || _cast_currentTime + castColdDown < Time.time)
+		if(_firstTime || _cast_currentTime + castColdDown < Time.time)
 		{
 			return true;
 		}
@@ -361,13 +361,13 @@ public class MageController : EnemyController
 				
 				soundController.Play("teleport");
 				
-				Vector3 particlTracePos = myTransform.position;
+				Vector3 particleTracePos = myTransform.position;
 				
-				particlTracePos.y = particlTracePos.y + 1f;
+				particleTracePos.y = particleTracePos.y + 1f;
 					
-				Transform particle = Instantiate(telePortParticlesTrace, particlTracePos, Quaternion.identity) as Transform;
+				Transform particle = Instantiate(telePortParticlesTrace, particleTracePos, Quaternion.identity) as Transform;
 					
-				MageTrace mt = particle.GetComponent<MageTrace>() as MageTrace;
+				MageTrace trace = particle.GetComponent<MageTrace>() as MageTrace;
 				
 				_teleportPosition = GetTeleportPoint().position;
 				
@@ -376,8 +376,8 @@ public class MageController : EnemyController
 				Vector3 end = _teleportPosition;
 				end.y = end.y + 1f;
 					
-				mt.from = end;
-				mt.mageController = this;
+				trace.from = end;
+				trace.mageController = this;
 			}
 		}	
 	}
@@ -440,11 +440,11 @@ public class MageController : EnemyController
 		castingtParticules_fireball.emit = false;
 		
 		
-		if(spawn && !fistSpawn){
+		if(spawn && !firstSpawn){
 			_checkPoint.RemoveSpawnEnemie(this);
 			Destroy(gameObject);
 		}else{
-			fistSpawn = false;
+			firstSpawn = false;
 			if(total || life <= 0){	
 				
 				_chase_endPosition = Vector3.zero;
@@ -492,7 +492,7 @@ public class MageController : EnemyController
 			
 		_ball = true;
 		
-		_firsTime = true;
+		_firstTime = true;
 		
 		_vulnerable = true;
 		

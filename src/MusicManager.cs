@@ -10,7 +10,7 @@ public class MusicManager : MonoBehaviour {
 	private static MusicManager _instance;
 	private GameManager _gameManager;
 	private GameManager.State _state;
-	private CheckPointManager _checPointManager;
+	private CheckPointManager _checkPointManager;
 	private bool _ambient;
 	private bool _move;
 	private bool _combat;
@@ -27,9 +27,9 @@ public class MusicManager : MonoBehaviour {
 	public float MoveIn = 0.2f;
 	public float MoveOut = 0.2f;
 	public float cutSceneDeadOut = .5f;
-	private float _combatOut = -1;
-	private float _ambientOut = -1;
-	private float _moveOut = -1;
+	private float _combatFade = -1;
+	private float _ambientFade = -1;
+	private float _moveFade = -1;
 	
 	protected void Awake()
 	{
@@ -52,16 +52,16 @@ public class MusicManager : MonoBehaviour {
 		
 		_gameManager = GameManager.GetInstance();
 		_state = _gameManager.state;
-		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChageListener));
+		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChangeListener));
 		
-		_checPointManager = CheckPointManager.GetInstance();
+		_checkPointManager = CheckPointManager.GetInstance();
 	}
 	
 	public void Inicialize()
 	{
-		_combatOut = -1;
-		_ambientOut = -1;
-		_moveOut = -1;
+		_combatFade = -1;
+		_ambientFade = -1;
+		_moveFade = -1;
 		switch (_state)
 		{
 			case GameManager.State.DEAD:
@@ -75,8 +75,8 @@ public class MusicManager : MonoBehaviour {
 				_move = false;
 				break;
 		case GameManager.State.MOVE:
-				MOVE.audio.clip = _checPointManager.current.GetMoveAudioClip();
-				AMBIENT.audio.clip = _checPointManager.current.GetAbientAudioClip();
+				MOVE.audio.clip = _checkPointManager.current.GetMoveAudioClip();
+				AMBIENT.audio.clip = _checkPointManager.current.GetAmbientAudioClip();
 				_combat = false;
 				_move = true;
 				_ambient = true;
@@ -84,11 +84,11 @@ public class MusicManager : MonoBehaviour {
 		case GameManager.State.COMBAT:
 			if (COMBAT.audio.volume <= 0)
 			{
-				COMBAT.audio.clip = _checPointManager.current.GetCombatAudioClip();
+				COMBAT.audio.clip = _checkPointManager.current.GetCombatAudioClip();
 			}
 			if (AMBIENT.audio.volume <= 0)
 			{
-				AMBIENT.audio.clip = _checPointManager.current.GetAbientAudioClip();
+				AMBIENT.audio.clip = _checkPointManager.current.GetAmbientAudioClip();
 			}
 				_combat = true;
 				_move = false;
@@ -97,7 +97,7 @@ public class MusicManager : MonoBehaviour {
 		}
 	}
 	
-	private void stateChageListener(Event e)
+	private void stateChangeListener(Event e)
 	{
 		_state = _gameManager.state;
 		Inicialize();
@@ -119,9 +119,9 @@ public class MusicManager : MonoBehaviour {
 		{
 			if (MOVE.audio.volume > 0)
 			{
-				if (_moveOut > 0)
+				if (_moveFade > 0)
 				{
-					MOVE.audio.volume -= Time.deltaTime * _moveOut;
+					MOVE.audio.volume -= Time.deltaTime * _moveFade;
 				}
 				else
 				{
@@ -131,7 +131,7 @@ public class MusicManager : MonoBehaviour {
 			if (MOVE.audio.volume <= 0)
 			{
 				MOVE.Stop();
-				_moveOut = -1;
+				_moveFade = -1;
 			}
 		}
 		
@@ -143,9 +143,9 @@ public class MusicManager : MonoBehaviour {
 			}
 			if (COMBAT.audio.volume < volCombat)
 			{
-				if (_combatOut > 0)
+				if (_combatFade > 0)
 				{
-					COMBAT.audio.volume += Time.deltaTime * _combatOut;
+					COMBAT.audio.volume += Time.deltaTime * _combatFade;
 				}
 				else
 				{
@@ -153,7 +153,7 @@ public class MusicManager : MonoBehaviour {
 				}
 				if (COMBAT.audio.volume >= volCombat)
 				{
-					_combatOut = -1;
+					_combatFade = -1;
 				}
 			}
 		}
@@ -161,9 +161,9 @@ public class MusicManager : MonoBehaviour {
 		{
 			if (COMBAT.audio.volume > 0)
 			{
-				if (_combatOut > 0)
+				if (_combatFade > 0)
 				{
-					COMBAT.audio.volume -= Time.deltaTime * _combatOut;
+					COMBAT.audio.volume -= Time.deltaTime * _combatFade;
 				}
 				else
 				{
@@ -172,7 +172,7 @@ public class MusicManager : MonoBehaviour {
 			}
 			if (COMBAT.audio.volume <= 0)
 			{
-				_combatOut = -1;
+				_combatFade = -1;
 				COMBAT.Stop();
 			}
 		}
@@ -185,9 +185,9 @@ public class MusicManager : MonoBehaviour {
 			}
 			if (AMBIENT.audio.volume < volAmbient)
 			{
-				if (_ambientOut > 0)
+				if (_ambientFade > 0)
 				{
-					AMBIENT.audio.volume += Time.deltaTime * _ambientOut;
+					AMBIENT.audio.volume += Time.deltaTime * _ambientFade;
 				}
 				else
 				{
@@ -195,7 +195,7 @@ public class MusicManager : MonoBehaviour {
 				}
 				if (AMBIENT.audio.volume >= volAmbient)
 				{
-					_ambientOut = -1;
+					_ambientFade = -1;
 				}
 			}
 		}
@@ -203,9 +203,9 @@ public class MusicManager : MonoBehaviour {
 		{
 			if (AMBIENT.audio.volume > 0)
 			{
-				if (_ambientOut > 0)
+				if (_ambientFade > 0)
 				{
-					AMBIENT.audio.volume -= Time.deltaTime * _ambientOut;
+					AMBIENT.audio.volume -= Time.deltaTime * _ambientFade;
 				}
 				else
 				{
@@ -214,7 +214,7 @@ public class MusicManager : MonoBehaviour {
 			}
 			if (AMBIENT.audio.volume <= 0)
 			{
-				_ambientOut = -1;
+				_ambientFade = -1;
 				AMBIENT.Stop();
 			}
 		}
@@ -257,7 +257,7 @@ public class MusicManager : MonoBehaviour {
 		_combat = false;
 		if (fadeOut > 0)
 		{
-			_combatOut = fadeOut;
+			_combatFade = fadeOut;
 		}
 		else
 		{
@@ -270,7 +270,7 @@ public class MusicManager : MonoBehaviour {
 		_move = false;
 		if (fadeOut > 0)
 		{
-			_moveOut = fadeOut;
+			_moveFade = fadeOut;
 		}
 		else
 		{
@@ -283,7 +283,7 @@ public class MusicManager : MonoBehaviour {
 		_ambient = false;
 		if (fadeOut > 0)
 		{
-			_ambientOut = fadeOut;
+			_ambientFade = fadeOut;
 		}
 		else
 		{
@@ -303,14 +303,14 @@ public class MusicManager : MonoBehaviour {
 	}
 	
 	public void UnMuteAmbient (float blending) {
-		_ambientOut = blending;
+		_ambientFade = blending;
 		_ambient = true;
 	}
 	
 	public void UnMuteCombat (float blending) {
 		if (_gameManager.state == GameManager.State.COMBAT)
 		{
-			_combatOut = blending;
+			_combatFade = blending;
 			_combat = true;
 		}
 	}

@@ -54,11 +54,11 @@ public class NpcLipsync : MonoBehaviour
 	private float 	_headLook_effect;
 	private float 	_headLook_currentTime;
 	private float 	_headLook_time;
-	private bool 	_hedLook = false;
+	private bool 	_headLooking = false;
 
 	public void Reset() {
 		Debug.Log("NpcLipsync::Reset");
-		_hedLook = false;
+		_headLooking = false;
 		_headLook_originalEffect = 0;
 	}
 	
@@ -129,7 +129,7 @@ public class NpcLipsync : MonoBehaviour
 		_headLook_time = time;
 		_headLook_effect = effect;
 		_headLook_currentTime = 0;
-		_hedLook = true;
+		_headLooking = true;
 		
 		_headLookController.target = position;
 	}
@@ -143,11 +143,11 @@ public class NpcLipsync : MonoBehaviour
 		_state = State.ROTATE;
 	}
 
-	public void MoveTo(Vector3 direction, float time_move, float speed_rotation) {
+	public void MoveTo(Vector3 position, float time_move, float speed_rotation) {
 		_originalRotation = transform.rotation;
 		_moveTo_time = time_move;
 		_moveTo_speed_rotation = speed_rotation;
-		_moveTo_direction = direction-transform.position;
+		_moveTo_direction = position-transform.position;
 		_moveTo_rotation = Quaternion.LookRotation(_moveTo_direction);
 		_moveTo_currentTime = 0;
 		
@@ -176,13 +176,13 @@ public class NpcLipsync : MonoBehaviour
 	}
 	
     protected void Update() {
-		if (_hedLook) {
+		if (_headLooking) {
 			_headLook_currentTime += Time.deltaTime;
 			if (_headLook_currentTime < _headLook_time) {
 				float t = _headLook_currentTime/_headLook_time;
 				_headLookController.effect = Mathf.Lerp(_headLook_originalEffect, _headLook_effect, t);
 			} else {
-				_hedLook = false;
+				_headLooking = false;
 			}
 		}
 		

@@ -125,9 +125,9 @@ public class ObjectController : Target, IEventDispatcher
 		
 		if(direction == AnimationPlay.ActionDirection.RIGHT)
 		{
-			BrokendRight();
+			BrokenRight();
 		}else{
-			BrokendLeftt();
+			BrokenLeft();
 		}
 		
 		if(potion)
@@ -144,7 +144,7 @@ public class ObjectController : Target, IEventDispatcher
 		_gameManager.playerController.PotionADD();
 	}
 		
-	public void BrokendRight()
+	public void BrokenRight()
 	{
 		
 		Instantiate(prefab_particle, particle_position.position, Quaternion.identity);
@@ -160,7 +160,7 @@ public class ObjectController : Target, IEventDispatcher
 
 	}
 	
-	public void BrokendLeftt()
+	public void BrokenLeft()
 	{
 		Instantiate(prefab_particle, particle_position.position, Quaternion.identity);
 		

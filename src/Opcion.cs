@@ -4,12 +4,12 @@ public class Opcion {
 
 	public string texto;
     public int audio;
-    public Cut.CUTOPCION cutOpction;
+    public Cut.CUTOPCION cutOpcion;
 
-	public Opcion(string texto, int audio, Cut.CUTOPCION cutOpction)
+	public Opcion(string texto, int audio, Cut.CUTOPCION cutOpcion)
 	{
 		this.texto = texto;
         this.audio = audio;
-        this.cutOpction = cutOpction;
+        this.cutOpcion = cutOpcion;
 	}
 }

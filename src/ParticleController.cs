@@ -8,23 +8,23 @@ using UnityEngine;
 public class ParticleController : MonoBehaviour {
 	private bool		started;
 	private	float 		_duration;
-	private	float 		_blendingOut;
+	private	float 		_destroyTime;
 	private float 		_currentTime;
-	private	bool		_emitt;
+	private	bool		_emitting;
 	
 	private ParticleEmitter _particleEmitter;	
 	
 	
 	public	void Start(){
 		_currentTime = 0;
-		_emitt = true;
+		_emitting = true;
 		
 		_particleEmitter = GetComponent(typeof(ParticleEmitter)) as ParticleEmitter;
 	}
 	
 	public	void	Play(float duration, float blendingOut){
 		_duration = duration;
-		_blendingOut = _duration + blendingOut;
+		_destroyTime = _duration + blendingOut;
 		started = true;
 	}
 	
@@ -33,11 +33,11 @@ public class ParticleController : MonoBehaviour {
 			_currentTime += Time.deltaTime;
 			
 			if ( _currentTime > _duration ) {
-				if (_currentTime > _blendingOut) {
+				if (_currentTime > _destroyTime) {
 					Destroy(gameObject);
 				} else {
-					if ( _emitt ) {
-						_emitt = false;
+					if ( _emitting ) {
+						_emitting = false;
 						_particleEmitter.emit = false;
 					}
 				}

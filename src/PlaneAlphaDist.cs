@@ -8,22 +8,22 @@ public class PlaneAlphaDist : MonoBehaviour {
 	public float disBlending = 0.1f;
 	public float maxAlpha = 0.2f;
 	private Transform _playerTransform;
-	private Transform _myTrasfom;
-	private Color _c;
+	private Transform _myTransform;
+	private Color _tintColor;
 
 	void Start () {
 		_playerTransform = GameManager.GetInstance().playerTransform;
-		_myTrasfom = transform;
-		_c = _myTrasfom.renderer.material.GetColor("_TintColor");
+		_myTransform = transform;
+		_tintColor = _myTransform.renderer.material.GetColor("_TintColor");
 	}
 	
 	
 	void Update () {
-		float dis = Vector3.Distance(_playerTransform.position,_myTrasfom.position);
+		float dis = Vector3.Distance(_playerTransform.position,_myTransform.position);
 		if(dis < minDis)
 		{
-			_c.a=Mathf.Lerp(maxAlpha, minAlpha, (minDis-dis)*disBlending);
-			_myTrasfom.renderer.material.SetColor("_TintColor",_c);
+			_tintColor.a=Mathf.Lerp(maxAlpha, minAlpha, (minDis-dis)*disBlending);
+			_myTransform.renderer.material.SetColor("_TintColor",_tintColor);
 			
 		}
 	}

@@ -89,13 +89,13 @@ public class PlayerController : MonoBehaviour, IActivable {
 		}
 		
 		_state = _gameManager.state;
-		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChageListener));
+		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChangeListener));
 		
 		_sangreManager.full_life = full_life;
 		life = full_life;
 	}
 	
-	private void stateChageListener(Event e) {
+	private void stateChangeListener(Event e) {
 		_state = _gameManager.state;
 		if (_state != GameManager.State.MOVE && _state != GameManager.State.COMBAT) {
 			// fuera del juego se cancela el ataque y la proteccion
@@ -237,20 +237,20 @@ public class PlayerController : MonoBehaviour, IActivable {
 	 * -1 si no hay ninguno.
 	 */
 	private int GetAtaque() {
-		int[] avaliables = new int[animationsAttack.Length];
-		int num = 0;
+		int[] available = new int[animationsAttack.Length];
+		int count = 0;
 		for (int i = 0; i < animationsAttack.Length; i++) {
 			AnimationAttack a = animationsAttack[i];
 			if (_frenesy ? a.attackType == AnimationAttack.AttackType.FRENESY
 				: (a.attackType == AnimationAttack.AttackType.NORMAL && a.swordHand == swordHand)) {
-				avaliables[num] = i;
-				num++;
+				available[count] = i;
+				count++;
 			}
 		}
-		if (num == 0) {
+		if (count == 0) {
 			return -1;
 		}
-		return avaliables[Mathf.RoundToInt(Random.value*(num-1))];
+		return available[Mathf.RoundToInt(Random.value*(count-1))];
 	}
 	
 	private void StartAttack(int id) {

@@ -45,13 +45,13 @@ public class PracticaManager : MonoBehaviour
 		scroll.AddText(gameManager.idioma == GameManager.Idioma.SP ? _dialogo.feedbacksp : _dialogo.feedbacken);
 		NpcLipsync npc = Hablar(_dialogo.feedback_npcName, _dialogo.feedback_indexTalk, _dialogo.feedback_animationName, _dialogo.feedback_blending);
 		
-		if(opcion.cutOpction == Cut.CUTOPCION.REPETIR)
+		if(opcion.cutOpcion == Cut.CUTOPCION.REPETIR)
 		{
 			return;
 		}
 		_dialogo = null;
 		_npcFeedback = npc;
-		if(opcion.cutOpction == Cut.CUTOPCION.CORRECTA)
+		if(opcion.cutOpcion == Cut.CUTOPCION.CORRECTA)
 		{
 			gameManager.NextDialogo();
 		}else

@@ -48,7 +48,7 @@ public class Sangre : MonoBehaviour {
 		
 		_gameManagerState = _gameManager.state;
 		
-		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChageListener));
+		_gameManager.AddEventListener(GameManager.EVENT_STATE, new ProcessHandler(stateChangeListener));
 	}
 	
 	public void		Hide(){
@@ -63,7 +63,7 @@ public class Sangre : MonoBehaviour {
 	}
 	
 	//	eventos
-	void	stateChageListener(Event e){
+	void	stateChangeListener(Event e){
 		// The cached state only picks the regeneration speed below; it is refreshed each time
 		// GameManager raises its state event.
 		_gameManagerState = _gameManager.state;
@@ -77,17 +77,17 @@ public class Sangre : MonoBehaviour {
 			switch(_state) {
 			case State.OFF:
 				Color colorOff = _sangreMesh.material.color;
-				float a = colorOff.a;
+				float alphaOff = colorOff.a;
 		
-				a -= fadeOutSpeed;
-				if(a <= 0) {
-					a = 0;
+				alphaOff -= fadeOutSpeed;
+				if(alphaOff <= 0) {
+					alphaOff = 0;
 				}
 				
-				colorOff.a = a;
+				colorOff.a = alphaOff;
 				_sangreMesh.material.color = colorOff;
 				
-				if ( a == 0 ) {
+				if ( alphaOff == 0 ) {
 					_sangreMesh.enabled = false;
 					_update = false;
 				}
@@ -126,18 +126,18 @@ public class Sangre : MonoBehaviour {
 				
 			case State.REGENERATION:
 				Color colorRegeneration = _sangreMesh.material.color;
-				float c = colorRegeneration.a;
+				float alphaRegeneration = colorRegeneration.a;
 				if(_gameManagerState == GameManager.State.COMBAT) {
 					// With fadeRegSpeed 0.01, alpha falls from 1 to below 0.2 in about 80 frames,
 					// or in about 800 frames during combat.
-					c -= (fadeRegSpeed/10);
+					alphaRegeneration -= (fadeRegSpeed/10);
 				} else {
-					c -= fadeRegSpeed;
+					alphaRegeneration -= fadeRegSpeed;
 				}
-				colorRegeneration.a = c;
+				colorRegeneration.a = alphaRegeneration;
 				_sangreMesh.material.color = colorRegeneration;
 				
-				if ( c < 0.2 ) {
+				if ( alphaRegeneration < 0.2 ) {
 					_sangreManager.Regenerate();
 					_update = false;
 					state = State.OFF;

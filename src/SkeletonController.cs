@@ -30,7 +30,7 @@ public class SkeletonController : EnemyController
 	
 	private int _numInvoke = 0;
 	
-	private bool _firsTime = true;
+	private bool _firstTime = true;
 	
 	public override void ActionTime(AnimationEvent ae)
 	{
@@ -61,7 +61,7 @@ public class SkeletonController : EnemyController
 			_gameManager.state = GameManager.State.COMBAT;
 		}
 		
-		_firsTime = false;
+		_firstTime = false;
 		
 		int inv = 0;
 		
@@ -177,7 +177,7 @@ public class SkeletonController : EnemyController
 			return false;
 		}
 			
-		if(!_firsTime)
+		if(!_firstTime)
 		{
 			if(_invoke_currentTime + invokeTime > Time.time)
 			{
@@ -219,7 +219,7 @@ public class SkeletonController : EnemyController
 	{
 		_numInvoke = 0;
 		
-		_firsTime = true;
+		_firstTime = true;
 		
 		attackPosition = null;
 					

@@ -61,10 +61,10 @@ public class SkeletonShieldController : EnemyController
 				_preImpact_Final = true;
 				
 				//delay de la proteccion para sincronizarse con su animacion
-				float timeScale = ap.action_time - _enemyAnimation.ANIMATION_PROTECT_ACTIONTIME;
+				float protectDelay = ap.action_time - _enemyAnimation.ANIMATION_PROTECT_ACTIONTIME;
 				
-				if(timeScale>0){
-					Invoke("DoProtect", timeScale);
+				if(protectDelay>0){
+					Invoke("DoProtect", protectDelay);
 				}else{
 					DoProtect();
 				}
@@ -102,8 +102,8 @@ public class SkeletonShieldController : EnemyController
 			
 				}else{
 					string animationToPlay;
-					float blending;
-					_enemyAnimation.GetDead(_preImpact_ap, out animationToPlay, out blending);
+					float delay;
+					_enemyAnimation.GetDead(_preImpact_ap, out animationToPlay, out delay);
 				
 					Die(animationToPlay, _preImpact_ap.actionDirection);				
 				}

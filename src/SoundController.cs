@@ -21,53 +21,53 @@ public class SoundController : MonoBehaviour
 	}
 
 	public bool Play(string audio_name) {
-		bool returns = false;
+		bool found = false;
 		
-		int[] indexs = new int[0];
+		int[] indices = new int[0];
 		for (int i=0; i<audios.Length; ++i) {
 			if (audios[i].name == audio_name) {
-				int size = indexs.Length;
+				int size = indices.Length;
 				int[] tmp = new int[size+1];
-				indexs.CopyTo(tmp, 0);
+				indices.CopyTo(tmp, 0);
 				tmp[size] = i;
-				indexs = tmp;
-				returns = true;
+				indices = tmp;
+				found = true;
 			}
 		}
 		
-		if (returns) {
-			int size = indexs.Length;
+		if (found) {
+			int size = indices.Length;
 			
 			float rnd = Random.value;
 			int index = Mathf.Min((int)(rnd*size), size-1);
 			
-			indexPlaying = indexs[index];
+			indexPlaying = indices[index];
 		} else {
 			Debug.LogError("((.))"+this.gameObject.name+"SoundController:No audio %"+audio_name+"%" );
 		}
 		
-		return returns;
+		return found;
 	}
 
 	public bool PlayAt(string audio_name, Vector3 position, Quaternion rotation) {
 		
 		int i = 0;
-		bool find = false;
-		while (!find && i<audios.Length) {
+		bool found = false;
+		while (!found && i<audios.Length) {
 			if (audios[i].name == audio_name) {
-				find = true;
+				found = true;
 			} else {
 				++i;
 			}
 		}
 
-		if (find) {
+		if (found) {
 			Transform soundEmitter = Instantiate(soundEmitterPrefab, position, rotation) as Transform; 
 			SoundEmitter soundEmitter_script = soundEmitter.GetComponent(typeof(SoundEmitter)) as SoundEmitter;
 			soundEmitter_script.Play(audios[i].file, soundVolumen);
 		}
 		
-		return find;
+		return found;
 	}
 
 	public bool Play(int index) {

@@ -16,8 +16,8 @@ public class SpriteAnimado : MonoBehaviour, IEventDispatcher {
 	public int playNum = 1;
 	public TypeEnd typeEnd;
 	
-	private float _msFrame;
-	private float _currenTime = 0;
+	private float _secondsPerFrame;
+	private float _currentTime = 0;
 	private int _index = 0;
 	private bool _atTheEnd = false;
 	private int _playCount = 0;
@@ -30,8 +30,8 @@ public class SpriteAnimado : MonoBehaviour, IEventDispatcher {
 	}
 	
 	protected void Start(){
-		_msFrame = 1f/fps;
-		_currenTime = 0;
+		_secondsPerFrame = 1f/fps;
+		_currentTime = 0;
 		_index = 0;
 		_playCount = 0;
 		_atTheEnd = false;
@@ -45,13 +45,13 @@ public class SpriteAnimado : MonoBehaviour, IEventDispatcher {
 	
 	public void Stop(float fps){
 		this.fps = Mathf.RoundToInt(fps);
-		_msFrame = 1f/fps;
+		_secondsPerFrame = 1f/fps;
 		_play = false;
 		active = false;
 	}
 	
 	public void Play(){
-		_currenTime = 0;
+		_currentTime = 0;
 		_index = 0;
 		_playCount = 0;
 		_atTheEnd = false;
@@ -61,10 +61,10 @@ public class SpriteAnimado : MonoBehaviour, IEventDispatcher {
 	
 	protected void Update(){
 		if(_play && !_atTheEnd){
-			_currenTime += Time.deltaTime;
+			_currentTime += Time.deltaTime;
 			
-			if(_currenTime > _msFrame){
-				_currenTime = 0;
+			if(_currentTime > _secondsPerFrame){
+				_currentTime = 0;
 				
 				_index ++;
 				

@@ -563,32 +563,32 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 		// uses that point directly, without checking whether it is occupied.
 		if(numSpawn == 0)
 		{
-			int[] _freeSpaces = new int[0];
+			int[] freeSpaces = new int[0];
 			for(int i = 0; i < _enemyInvoke.Length; i++)
 			{
 				// Unity's bool conversion treats both an empty slot and a destroyed enemy as free.
 				if( !_enemyInvoke[i])
 				{
-					var newLength = _freeSpaces.Length;
+					var newLength = freeSpaces.Length;
 					var newFreeSpaces = new int[newLength + 1];
-					_freeSpaces.CopyTo(newFreeSpaces, 0);
+					freeSpaces.CopyTo(newFreeSpaces, 0);
 					newFreeSpaces[newLength] = i;
-					_freeSpaces = newFreeSpaces;
+					freeSpaces = newFreeSpaces;
 				}
 			}
 			// When all eight slots hold live enemies, nothing is spawned, but the waitEnd delay
 			// below still runs, so that enemy is skipped.
-			if( _freeSpaces.Length > 0)
+			if( freeSpaces.Length > 0)
 			{
 				var newRandom = Random.value;
 				// Rounding a lerp across the free slots gives the end slots half the chance of the
 				// middle ones. With 3 free slots, r below 0.25 gives 0, r of 0.75 or above gives
 				// 2, and the rest gives 1.
-				var idSpawn = Mathf.RoundToInt( Mathf.Lerp( 0, _freeSpaces.Length - 1, newRandom));
-				numSpawn = _freeSpaces[idSpawn];				
+				var idSpawn = Mathf.RoundToInt( Mathf.Lerp( 0, freeSpaces.Length - 1, newRandom));
+				numSpawn = freeSpaces[idSpawn];				
 				// The effect appears 2.5 units above the point, and the enemy follows 0.2 s later.
-				var partclePosition = new Vector3(spawn[numSpawn].position.x, spawn[numSpawn].position.y + 2.5f, spawn[numSpawn].position.z);
-				Instantiate(survivalParticle, partclePosition, spawn[numSpawn].rotation);
+				var particlePosition = new Vector3(spawn[numSpawn].position.x, spawn[numSpawn].position.y + 2.5f, spawn[numSpawn].position.z);
+				Instantiate(survivalParticle, particlePosition, spawn[numSpawn].rotation);
 				yield return new WaitForSeconds(0.2f);
 				_enemyInvoke[numSpawn] = Instantiate(GetPrefab(typeEnemy), spawn[numSpawn].position, spawn[numSpawn].rotation) as Transform;
 				var enemyControllerScript = _enemyInvoke[numSpawn].GetComponent(typeof(EnemyController)) as EnemyController;
@@ -608,8 +608,8 @@ public class SurvivalSpawn : MonoBehaviour, IEnemySpawn
 		}
 		else
 		{
-			var partclePosition = new Vector3(spawn[numSpawn].position.x, spawn[numSpawn].position.y + 2.5f, spawn[numSpawn].position.z);
-			Instantiate(survivalParticle, partclePosition, spawn[numSpawn].rotation);
+			var particlePosition = new Vector3(spawn[numSpawn].position.x, spawn[numSpawn].position.y + 2.5f, spawn[numSpawn].position.z);
+			Instantiate(survivalParticle, particlePosition, spawn[numSpawn].rotation);
 			yield return new WaitForSeconds(0.2f);
 			_enemyInvoke[numSpawn] = Instantiate(GetPrefab(typeEnemy), spawn[numSpawn].position, spawn[numSpawn].rotation) as Transform;
 			var enemyControllerScript = _enemyInvoke[numSpawn].GetComponent(typeof(EnemyController)) as EnemyController;
