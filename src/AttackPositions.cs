@@ -38,28 +38,28 @@ public class AttackPositions : MonoBehaviour {
 		
 	
 		
-		float d;
-		float d2;
+		float distance;
+		float diagonal;
 		
 		
 		
-		d = playerDistanceMin + Mathf.PingPong(_currentTime1,playerDistanceRange);
-		d2 = d / sphere;
+		distance = playerDistanceMin + Mathf.PingPong(_currentTime1,playerDistanceRange);
+		diagonal = distance / sphere;
 		
-		north.localPosition = center + (vectorForward * d);				
-		south_east.localPosition = center - (vectorForward * d2) + (vectorRight * d2)	;
-		west.localPosition = center -(vectorRight * d);
-		south.localPosition = center - (vectorForward * d);
+		north.localPosition = center + (vectorForward * distance);				
+		south_east.localPosition = center - (vectorForward * diagonal) + (vectorRight * diagonal)	;
+		west.localPosition = center -(vectorRight * distance);
+		south.localPosition = center - (vectorForward * distance);
 
 		
 		
-		d = playerDistanceMin + Mathf.PingPong(_currentTime2,playerDistanceRange);
-		d2 = d / sphere;
+		distance = playerDistanceMin + Mathf.PingPong(_currentTime2,playerDistanceRange);
+		diagonal = distance / sphere;
 		
-		north_east.localPosition = center + (vectorForward * d2) + (vectorRight * d2);
-		east.localPosition = center + (vectorRight * d);					
-		south_west.localPosition = center - (vectorForward * d2) - (vectorRight * d2);
-		north_west.localPosition = center + (vectorForward * d2) - (vectorRight * d2);
+		north_east.localPosition = center + (vectorForward * diagonal) + (vectorRight * diagonal);
+		east.localPosition = center + (vectorRight * distance);					
+		south_west.localPosition = center - (vectorForward * diagonal) - (vectorRight * diagonal);
+		north_west.localPosition = center + (vectorForward * diagonal) - (vectorRight * diagonal);
 		
 
 	}

@@ -156,14 +156,14 @@ public class EnemyAnimation : MonoBehaviour
 				
 				Vector3 dirPI = (enemyPos - playerPos).normalized;
 				float distance = Vector3.Distance(playerPos, enemyPos);
-				float dot = Vector3.Dot(enemigoRight, dirPI);
-				float dot2 = Vector3.Dot(enemigoForward, dir);
+				float dotRight = Vector3.Dot(enemigoRight, dirPI);
+				float dotForward = Vector3.Dot(enemigoForward, dir);
 				
-				if(dot2 < 0)
+				if(dotForward < 0)
 				{
-					if(distance < 5 && Mathf.Abs(dot) > .02f)
+					if(distance < 5 && Mathf.Abs(dotRight) > .02f)
 					{
-						if(dot < 0)
+						if(dotRight < 0)
 						{
 							SetStrafeRightBack();
 						}
@@ -179,9 +179,9 @@ public class EnemyAnimation : MonoBehaviour
 				}
 				else
 				{
-					if(distance < 5 && Mathf.Abs(dot) > .02f)
+					if(distance < 5 && Mathf.Abs(dotRight) > .02f)
 					{
-						if(dot < 0)
+						if(dotRight < 0)
 						{
 							SetStrafeRight();
 						}

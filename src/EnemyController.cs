@@ -430,9 +430,9 @@ public class EnemyController : Target, IEventDispatcher
             }
             else {
                AnimationState alertAnimationState = _enemyAnimation.animation[ _enemyAnimation.ANIMATION_ALERT ];
-               float currentTime = alertAnimationState.time / alertAnimationState.length;
+               float alertProgress = alertAnimationState.time / alertAnimationState.length;
                 
-                if (currentTime > 0.5f)
+                if (alertProgress > 0.5f)
                 {
                     _ready = true;
                 }

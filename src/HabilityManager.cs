@@ -78,29 +78,29 @@ public class HabilityManager : MonoBehaviour {
 			if (Input.GetButtonDown("Fire5")) value = +1.0f;
 			if (value != 0.0f){
 				_playerController.soundController.Play("habSelect");
-				int tmp = _selected;
+				int siguiente = _selected;
 				if (value > 0.0f){
-					tmp++;
+					siguiente++;
 				}else if (value < 0.0f){
-					tmp--;
+					siguiente--;
 				}
-				if (tmp != _selected){
-					Hability[] h = GetHabActivas();
-					int maximo = h.Length -1;
-					// Wraps around: with 2 active slots the maximum is 1, so tmp 2 becomes 0 and
-					// tmp -1 becomes 1.
-					if (tmp < 0){
+				if (siguiente != _selected){
+					Hability[] activas = GetHabActivas();
+					int maximo = activas.Length -1;
+					// Wraps around: with 2 active slots the maximum is 1, so siguiente 2 becomes 0
+					// and -1 becomes 1.
+					if (siguiente < 0){
 						_selected = maximo;
-					}else if (tmp > maximo){
+					}else if (siguiente > maximo){
 						_selected = 0;
 					}else{
-						_selected = tmp;
+						_selected = siguiente;
 					}
 					// With no active slots the maximum is -1, and the index is held at 0.
 					if (maximo == -1) _selected = 0;
-					for (int i=0;i<h.Length;i++){
-						if (i == _selected) h[i].selected = true;
-						else h[i].selected = false;
+					for (int i=0;i<activas.Length;i++){
+						if (i == _selected) activas[i].selected = true;
+						else activas[i].selected = false;
 					}
 				}
 			}

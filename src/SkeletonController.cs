@@ -63,37 +63,37 @@ public class SkeletonController : EnemyController
 		
 		_firstTime = false;
 		
-		int inv = 0;
+		int alive = 0;
 		
 		for(int e = 0; e < enemySpawn.Length; e++){
 			if(enemySpawn[e].spawnAlive){
-					inv++;
+					alive++;
 			}
 			
 		}
 		
-		if(_numInvoke < totInvoke && inv < MaxInvokeAlive)
+		if(_numInvoke < totInvoke && alive < MaxInvokeAlive)
 		{
-			int rest = MaxInvokeAlive - inv;
+			int free = MaxInvokeAlive - alive;
 			
-			int rest2 = totInvoke - _numInvoke;
+			int toInvoke = totInvoke - _numInvoke;
 		
-			if(rest2 > MaxInvokeAlive)
+			if(toInvoke > MaxInvokeAlive)
 			{
-				rest2 = MaxInvokeAlive;
+				toInvoke = MaxInvokeAlive;
 			}
 			
-			if(rest2 > rest)
+			if(toInvoke > free)
 			{
-				rest2 = rest;
+				toInvoke = free;
 			}
 			
-			if(rest2 > MaxInvokeSpell)
+			if(toInvoke > MaxInvokeSpell)
 			{
-				rest2 = MaxInvokeSpell;
+				toInvoke = MaxInvokeSpell;
 			}
 			
-			if(rest2 > 0)
+			if(toInvoke > 0)
 			{
 				_enemyAnimation.SetCast();
 				
@@ -101,15 +101,15 @@ public class SkeletonController : EnemyController
 				
 				_invoke_currentTime = Time.time;
 			
-				InvokeEnemies(rest2);
+				InvokeEnemies(toInvoke);
 			}
 		}
 	}
 	
 	private void InvokeEnemies(int currentInvoke)
 	{
-		bool iEnemyes = false;
-		while(!iEnemyes)
+		bool done = false;
+		while(!done)
 		{
 			EnemySpawn[] availables = new EnemySpawn[0];
 		
@@ -130,7 +130,7 @@ public class SkeletonController : EnemyController
 		
 			if(availables.Length <= 0)
 			{
-				iEnemyes = true;
+				done = true;
 			}
 			else
 			{
@@ -148,7 +148,7 @@ public class SkeletonController : EnemyController
 				
 				if(currentInvoke == 0)
 				{
-					iEnemyes = true;	
+					done = true;	
 				}
 			}
 		}
@@ -185,15 +185,15 @@ public class SkeletonController : EnemyController
 			}
 		}
 		
-		int inv = 0;
+		int alive = 0;
 		for(int e = 0; e < enemySpawn.Length; e++){
 			if(enemySpawn[e].spawnAlive){
-				inv++;
+				alive++;
 			}
 
 		}
 		
-		if(inv >= MaxInvokeAlive)
+		if(alive >= MaxInvokeAlive)
 		{
 			return false;
 		}
