@@ -9,11 +9,11 @@ public class AutoHide : MonoBehaviour
 
 	private void Start()
 	{
-		base.Invoke("Hide", this.time);
+		Invoke("Hide", this.time);
 	}
 
 	public void Hide()
 	{
-		base.transform.renderer.enabled = false;
+		transform.renderer.enabled = false;
 	}
 }

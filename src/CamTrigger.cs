@@ -35,10 +35,10 @@ public class CamTrigger : MonoBehaviour
 	{
 		this._cameraController = GameManager.GetInstance().cameraController;
 		this._playerTransform = GameManager.GetInstance().playerTransform;
-		this._relativeForward = base.transform.TransformDirection(Vector3.forward);
+		this._relativeForward = transform.TransformDirection(Vector3.forward);
 		this._playerController = GameManager.GetInstance().playerController;
-		this.dir_fordward = base.transform.FindChild("fordward");
-		this.dir_unfordward = base.transform.FindChild("unfordward");
+		this.dir_fordward = transform.FindChild("fordward");
+		this.dir_unfordward = transform.FindChild("unfordward");
 		this._dir_fordward = this.dir_fordward.TransformDirection(Vector3.forward);
 		this._dir_unfordward = this.dir_unfordward.TransformDirection(Vector3.forward);
 		// The arrows are hidden only after their directions are read, so hiding them does not

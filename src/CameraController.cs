@@ -7,7 +7,6 @@
  * move, combat and protect values in CalcularSegunStatusPlayer, and the state is refreshed through
  * a GameManager event.
  */
-using System.Runtime.CompilerServices;
 using IxtaRen;
 using UnityEngine;
 
@@ -470,7 +469,7 @@ public class CameraController : MonoBehaviour
 		if (this._autoTarget)
 		{
 			this._autoTarget_time += Time.deltaTime;
-			float angle = Vector3.Angle(base.transform.TransformDirection(Vector3.forward), this._autoTarget_direction);
+			float angle = Vector3.Angle(transform.TransformDirection(Vector3.forward), this._autoTarget_direction);
 			// The speed goal scales with the remaining angle, e.g. maxSpeed 50 at 90° gives 12.5
 			// degrees per frame, never below autoTarget_minSpeed; the Lerp reaches it after timeIn
 			// seconds.

@@ -7,6 +7,6 @@ public class CameraSpawn : MonoBehaviour
 {
 	private void OnDrawGizmos()
 	{
-		Gizmos.DrawIcon(base.transform.position, "bos.png");
+		Gizmos.DrawIcon(transform.position, "bos.png");
 	}
 }
